@@ -149,7 +149,7 @@ namespace OBRIVIK.MOB.COM.Rest
             // Replace removes every occurrence of the host text, not just the leading one.
             var uri = endpoint.Replace(host, string.Empty);
             var str = $"{Environment.NewLine}{method} {uri}{Environment.NewLine}Host: {host}{Environment.NewLine}"; 
-            if (method != HttpMethod.Get.ToString())
+            if (method != HttpMethod.Get.ToString().ToUpper())
             {
                 str = $"{str}Content-Type: {contentType}{Environment.NewLine}";
             }
@@ -159,13 +159,11 @@ namespace OBRIVIK.MOB.COM.Rest
                 str = $"{str}{header.Key}: {header.Value}{Environment.NewLine}";
             }
 
-            if (method != HttpMethod.Get.ToString())
+            if (method != HttpMethod.Get.ToString().ToUpper())
             {
                 var stringbody = (body == null ? string.Empty : Encoding.UTF8.GetString(body));
-                // Compares against the enum name "Json", while callers pass the MIME string, so
-                // this re-indent only runs if those two ever match. An empty or invalid JSON body
-                // would make JToken.Parse throw.
-                stringbody = contentType == ContentType.Json.ToString() ? JToken.Parse(stringbody).ToString() : stringbody;
+                // An empty or invalid JSON body would make JToken.Parse throw.
+                stringbody = contentType == ContentType.Json.ToContentTypeString() ? JToken.Parse(stringbody).ToString() : stringbody;
                 str = $"{str}{Environment.NewLine}{stringbody}";
             }
             str = $"{str}{Environment.NewLine}";
@@ -305,43 +303,43 @@ namespace OBRIVIK.MOB.COM.Rest
                     return "application/x-www-form-urlencoded";
                 case ContentType.JavaScript:
                     return "application/javascript";
-                case ContentType.XML:
+                case ContentType.Xml:
                     return "application/xml";
                 case ContentType.Zip:
                     return "application/zip";
-                case ContentType.CompressedZip:
+                case ContentType.ZipCompressed:
                     return "application/x-zip-compressed";
                 case ContentType.Pdf:
                     return "application/pdf";
-                case ContentType.Msql:
+                case ContentType.Sql:
                     return "application/sql";
-                case ContentType.Ld:
+                case ContentType.LdJson:
                     return "application/ld+json";
                 case ContentType.Mpeg:
                     return "audio/mpeg";
                 case ContentType.Vorbis:
                     return "audio/vorbis";
-                case ContentType.Multipart:
+                case ContentType.FormData:
                     return "multipart/form-data";
-                case ContentType.CSS:
+                case ContentType.TxtCss:
                     return "text/css";
-                case ContentType.HTML:
+                case ContentType.Html:
                     return "text/html";
-                case ContentType.CSV:
+                case ContentType.Csv:
                     return "text/csv";
-                case ContentType.Plain:
+                case ContentType.PlainText:
                     return "text/plain";
-                case ContentType.PNG:
+                case ContentType.Png:
                     return "image/png";
-                case ContentType.JPEG:
+                case ContentType.Jpeg:
                     return "image/jpeg";
-                case ContentType.GIF:
+                case ContentType.Gif:
                     return "image/gif";
-                case ContentType.Octetstream:
+                case ContentType.OctetStream:
                     return "application/octet-stream";
-                case ContentType.CSVApp:
+                case ContentType.ApplicationCsv:
                     return "application/csv";
-                case ContentType.CSVAppVND:
+                case ContentType.ApplicationVndMsExcel:
                     return "application/vnd.ms-excel";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(contentType));
@@ -364,43 +362,43 @@ namespace OBRIVIK.MOB.COM.Rest
                 case "application/javascript":
                     return ContentType.JavaScript;
                 case "application/xml":
-                    return ContentType.XML;
+                    return ContentType.Xml;
                 case "application/zip":
                     return ContentType.Zip;
                 case "application/x-zip-compressed":
-                    return ContentType.CompressedZip;
+                    return ContentType.ZipCompressed;
                 case "application/pdf":
                     return ContentType.Pdf;
                 case "application/sql":
-                    return ContentType.Msql;
+                    return ContentType.Sql;
                 case "application/ld+json":
-                    return ContentType.Ld;
+                    return ContentType.LdJson;
                 case "audio/mpeg":
                     return ContentType.Mpeg;
                 case "audio/vorbis":
                     return ContentType.Vorbis;
                 case "multipart/form-data":
-                    return ContentType.Multipart;
+                    return ContentType.FormData;
                 case "text/css":
-                    return ContentType.CSS;
+                    return ContentType.TxtCss;
                 case "text/html":
-                    return ContentType.HTML;
+                    return ContentType.Html;
                 case "text/csv":
-                    return ContentType.CSV;
+                    return ContentType.Csv;
                 case "text/plain":
-                    return ContentType.Plain;
+                    return ContentType.PlainText;
                 case "image/png":
-                    return ContentType.PNG;
+                    return ContentType.Png;
                 case "image/jpeg":
-                    return ContentType.JPEG;
+                    return ContentType.Jpeg;
                 case "image/gif":
-                    return ContentType.GIF;
+                    return ContentType.Gif;
                 case "application/octet-stream":
-                    return ContentType.Octetstream;
+                    return ContentType.OctetStream;
                 case "application/csv":
-                    return ContentType.CSVApp;
+                    return ContentType.ApplicationCsv;
                 case "application/vnd.ms-excel":
-                    return ContentType.CSVAppVND;
+                    return ContentType.ApplicationVndMsExcel;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(contentType));
             }
