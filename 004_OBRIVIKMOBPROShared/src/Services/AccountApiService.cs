@@ -34,12 +34,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
             {
                 // The quotes make the encrypted text a JSON string literal rather than raw text.
                 var jsonEncrypted = "\"" + CryptoService.Encrypt(request.ToJson()) + "\"";
-                RestResponse response;
-                using (var restClient = new RestClientWrapper())
-                {
-                    response = await restClient.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);
-                    restClient.Dispose();
-                }
+                var response = await RestClient.Instance.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);
                 Helpers.Logger.RequestResponseLog(response, true);
                 var attempt = response.Body.ToObject<GetCorporateLevelListResponse>();
                 // The outer envelope only supplies EncodedMessage. The decrypted text is parsed

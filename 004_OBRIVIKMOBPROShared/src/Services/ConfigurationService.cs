@@ -50,6 +50,9 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
 		// Metodo del sso para consulta de permisos
 		public string PermissionsMethod => configObject.PermissionsMethod;
 
+		// Metodo del sso para consulta de opciones del rol
+		public string OptionsMethod => configObject.OptionsMethod;
+
 		// URL del FAQ 
 		public string FaqUrl => configObject.FaqUrl;
 
@@ -129,6 +132,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
 		public string HeaderAppIdentifierKey => configObject.HeaderAppIdentifierKey; 
 		public string HeaderAppIdentifierValue => configObject.HeaderAppIdentifierValue;
 		public string UrlMarketIOSValue => configObject.UrlMarketIOSValue;
+		public string UrlMarketAndroidValue => configObject.UrlMarketAndroidValue;
         public int DaySkipUpdateValue => configObject.DaySkipUpdateValue;
 
 	}

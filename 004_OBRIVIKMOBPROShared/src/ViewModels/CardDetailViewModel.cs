@@ -372,7 +372,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         /// <param name="newStatus">El nuevo status del switch.</param>
         private async Task LockUnlockCardAsync(bool newStatus)
         {
-            this.TrackEvent(newStatus ? this.EVENT_LOCK_CARD : this.EVENT_UNLOCK_CARD);
+            this.TrackEvent(newStatus ? this.EVENT_UNLOCK_CARD : this.EVENT_LOCK_CARD);
             await this.GetLockOrUnlockReasonList(newStatus);
         }
 

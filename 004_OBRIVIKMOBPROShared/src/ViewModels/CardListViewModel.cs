@@ -152,6 +152,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         public override async void OnViewLoaded(Dictionary<string, object> parameters)
         {
             base.OnViewLoaded(parameters);
+            this.onlyOrdering = false;
             if (!isInitialized)
             {
                 // Flips false to true, so the view setup below runs once per instance.
@@ -186,7 +187,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                     this.orderCardList = (OrderCardListBy)Helpers.Extensions.ToObject<int>(Helpers.Extensions.ToJson<object>(orderIndex));
                     this.OrderList();
                     // After a reorder, the filter and has-changed branches below skip reloading
-                    // from the server.
+                    // from the server on this call.
                     this.onlyOrdering = true;
                 }
 

@@ -75,7 +75,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         private void ClearAttempts()
         {
             View.AttemptsLeft = string.Empty;
-            storageService.SetNumberLoginAttempt(View.User, 0);
+            storageService.SetNumberLoginAttempt(View.User.ToLower(), 0);
 
         }
         public override async void OnViewLoaded(System.Collections.Generic.Dictionary<string, object> parameters)
@@ -147,7 +147,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         public async Task CheckVersionUpdate()
         {
             var result = await versionService.GetCurrentStoreVersion();
-            var versionInstalled = Plugin.DeviceInfo.CrossDeviceInfo.Current.AppVersion;
+            var versionInstalled = App.Instance.ServiceLocator.Get<IGeneralService>().AppVersion;
 
             //si fue actualizada la app y la tienda tiene la misma versión, cambiar variable a false y setear el número de accesos en 0
             if (!string.IsNullOrWhiteSpace(result?.Result) && result.Status == AttemptResult.Ok)

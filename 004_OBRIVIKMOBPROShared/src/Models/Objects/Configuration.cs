@@ -70,6 +70,12 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         public string PermissionsMethod
         { get; set; }
 
+        /// <summary>
+        /// Var for Property OptionsMethod
+        /// </summary>
+        public string OptionsMethod
+        { get; set; }
+
 
         /// <summary>
         /// Like the other links, this is only stored here. Nothing in this class builds or checks
@@ -257,6 +263,12 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// Value Url Market IOS
         /// </summary>
         public string UrlMarketIOSValue
+        { get; set; }
+
+        /// <summary>
+        /// Var for Property UrlMarketAndroidValue
+        /// </summary>
+        public string UrlMarketAndroidValue
         { get; set; }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
 
                 // An unsuccessful reply still comes back as a Success attempt. The caller only
                 // sees a null list.
-                if (output.Success)
+                if (output.InternalSuccess)
                 {
                     return output.StationList;
                 }
@@ -125,7 +125,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
             string url = string.Empty;
             string[] parameters = new string[0];
 
-            url = URL_DIRECTIONS;
+            url = ConfigurationService.MapsUrl + URL_DIRECTIONS.Substring(URL_DIRECTIONS.IndexOf('?'));
             parameters = new string[]
             {
                 ToParameter(Request.InitialPosition),
