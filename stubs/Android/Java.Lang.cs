@@ -1,5 +1,7 @@
-// Stand-in for Java.Lang of the Android host (Mono.Android): only the members the app calls.
+// Stand-in for Java.Lang, Java.Lang.Reflect and the other Java namespaces of the Android host (Mono.Android): only the members the app calls.
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace Java.Lang
 {
@@ -16,13 +18,67 @@ namespace Java.Lang
             this.value = value;
         }
 
+        public Class Class => Class.FromType(GetType());
+
         public void Dispose()
         {
         }
 
         public static implicit operator Object(bool value) => new Object(value);
 
+        public static implicit operator Object(Object[] value) => new Object(value);
+
         public static explicit operator bool(Object value) => value?.value is bool b && b;
+    }
+
+    public interface ICharSequence
+    {
+        int Length();
+    }
+
+    public class Class : Object
+    {
+        private readonly Type type;
+
+        private Class(Type type)
+        {
+            this.type = type;
+        }
+
+        public static Class FromType(Type type) => new Class(type);
+
+        public Reflect.Field GetDeclaredField(string name) => new Reflect.Field(name);
+    }
+}
+
+namespace Java.Lang.Reflect
+{
+    /// <summary>
+    /// A private field of the framework: there is none here, so Get gives back what Set stored (null or 0 at first).
+    /// </summary>
+    public class Field : Java.Lang.Object
+    {
+        private static readonly ConditionalWeakTable<Java.Lang.Object, Dictionary<string, Java.Lang.Object>> values = new ConditionalWeakTable<Java.Lang.Object, Dictionary<string, Java.Lang.Object>>();
+        private readonly string name;
+
+        internal Field(string name)
+        {
+            this.name = name;
+        }
+
+        public bool Accessible { get; set; }
+
+        public Java.Lang.Object Get(Java.Lang.Object target) => target != null && values.GetOrCreateValue(target).TryGetValue(name, out var value) ? value : null;
+
+        public int GetInt(Java.Lang.Object target) => 0;
+
+        public void Set(Java.Lang.Object target, Java.Lang.Object value)
+        {
+            if (target != null)
+            {
+                values.GetOrCreateValue(target)[name] = value;
+            }
+        }
     }
 }
 
@@ -58,5 +114,14 @@ namespace Java.Util.Concurrent
         private readonly long milliseconds;
 
         public long ToMillis(long duration) => duration * milliseconds;
+    }
+}
+
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1
     }
 }

@@ -261,6 +261,11 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
         private View footerTransactionList;
 
+        /// <summary>
+        /// The card content, hidden while the empty-transactions view shows.
+        /// </summary>
+        private View mainView => FindViewById(Resource.Id.mainView);
+
         private bool closeSuccessClicked;
 
         private IList<BlockingReasonDTO> blockingReasonList;
@@ -915,7 +920,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             if (uint.TryParse(((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty), out uint aux))
             {
                 const int DECIMALS = 2;
-                result = Math.Round(((float)aux) / 100, DECIMALS);
+                result = Math.Round(aux / 100.0, DECIMALS);
             }
             return result;
         }

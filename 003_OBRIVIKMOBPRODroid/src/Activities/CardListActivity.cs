@@ -394,6 +394,16 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         #endregion
 
         /// <summary>
+        /// The filter item is hidden while the cards load.
+        /// </summary>
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            MenuInflater.Inflate(Resource.Menu.menu_card_list, menu);
+            menu.FindItem(Resource.Id.ihm_filter).SetVisible(!IsLoading);
+            return true;
+        }
+
+        /// <summary>
         /// Handles the filter menu item here and leaves every other item, including the back
         /// button, to the base class.
         /// </summary>

@@ -6,7 +6,6 @@ using OBRIVIK.MOB.PRO.Droid;
 using OBRIVIK.MOB.PRO.Droid.Helpers;
 using OBRIVIK.MOB.PRO.Shared.Helpers;
 using OBRIVIK.MOB.PRO.Shared.Models.Objects;
-using OBRIVIK.MOB.PRO.Shared.Services.Navigation;
 using OBRIVIK.MOB.PRO.Shared.ViewModels;
 using OBRIVIK.MOB.PRO.Shared.Views;
 using System;
@@ -30,7 +29,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState, Resource.Layout.TransactionList);
-            SetBackButton(Resource.Id.reloadImageView);
+            SetBackButton();
             this.ViewModel.View = this;
         }
 

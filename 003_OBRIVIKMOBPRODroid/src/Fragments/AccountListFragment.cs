@@ -91,7 +91,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Fragments
             {
                 // This runs only on the first resume, so later resumes do not reload the data.
                 IsLoaded = !IsLoaded;
-                ViewModel.OnViewLoaded();
+                ViewModel.OnViewLoaded(null);
             }
 
             // The texts are reapplied on every resume, so values the view model set while paused

@@ -30,7 +30,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Fragments
         public string PersonalizationText { get; set; }
         public string RateAppText { get; set; }
 
-        public MoreFragment() : base(null, AppResources.MoreTitle, Resource.Layout.fragment_toolbar)
+        public MoreFragment() : base(null, AppResources.MoreTitle, Resource.Drawable.ic_more_outline)
         {
             // The view model is linked in the constructor, before any view exists, so it must not
             // touch view-backed properties until OnCreateView has run.

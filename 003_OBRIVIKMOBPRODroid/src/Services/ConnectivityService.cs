@@ -48,7 +48,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
             }
         }
 
-        private const string URL_TO_CHECK = "https://www.google.com.mx";
+        private static string URL_TO_CHECK => Shared.App.Instance.Config.VerifyConnectionUrl;
 
         /// <summary>
         /// Returns the last matching unicast address found across all interfaces, not the first. It

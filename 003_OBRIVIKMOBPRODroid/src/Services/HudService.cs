@@ -361,7 +361,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
             await tcs.Task.ConfigureAwait(true);
         }
 
-        private void CreateStars(int minStars, int maxStars, LinearLayout linearLayout, RateAppViewModel vm)
+        internal static void CreateStars(int minStars, int maxStars, LinearLayout linearLayout, RateAppViewModel vm)
         {
             for (int i = 0; i < maxStars; i++)
             {
@@ -398,7 +398,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         /// lights children 0 to 2 at full alpha and dims children 3 and 4 to 0.4. This relies on
         /// the layout holding only the star views, in order.
         /// </summary>
-        private void UpdateStars(int stars, int minStars, int maxStars, LinearLayout linearLayout)
+        internal static void UpdateStars(int stars, int minStars, int maxStars, LinearLayout linearLayout)
         {
             for (int i = 0; i < maxStars; i++)
             {

@@ -26,7 +26,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         {
             // hl=en asks for the English page, which the Current Version label in the pattern
             // depends on.
-            string VersionURL = "https://play.google.com/store/apps/details?id=" + TicketPro.CurrentActivity?.PackageName + "&hl=en";
+            string VersionURL = App.Instance.Config.UrlMarketAndroidValue + TicketPro.CurrentActivity?.PackageName + "&hl=en";
             Attempt<string> result = new Attempt<string>(AttemptResult.Success, string.Empty);
 
             await HudService.ShowProgressAsync();
