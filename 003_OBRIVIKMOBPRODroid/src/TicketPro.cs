@@ -46,13 +46,7 @@ namespace OBRIVIK.MOB.PRO.Droid
         public override void OnCreate()
         {
             base.OnCreate();
-
-            // Registering twice would throw, so a second application in the same process reuses
-            // the first one's registrations.
-            if (App.Instance.ServiceLocator == null)
-            {
-                App.Instance.Init(RegisterServices, RegisterViews);
-            }
+            App.Instance.Init(RegisterServices, RegisterViews);
         }
 
         #region Registration

@@ -291,6 +291,9 @@ namespace Android.Support.V4.Hardware.Fingerprint
 
         public static FingerprintManagerCompat From(Context context) => new FingerprintManagerCompat();
 
+        /// <summary>An Authenticate waits for a touch (stand-in only).</summary>
+        public static bool IsWaiting => pending != null;
+
         public bool IsHardwareDetected => true;
 
         public bool HasEnrolledFingerprints => true;

@@ -143,7 +143,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 // Checking Enabled keeps the keyboard action under the same CanLogin rule as the
                 // button, so an incomplete form cannot be submitted from the keyboard.
                 if (btnLogin.Enabled) ViewModel.OnLoginButtonClicked();
-                if (PasswordError) PasswordError = false;
+                PasswordError = false;
             };
 
             // Theme values are read once at creation, so a theme change reaches this screen only

@@ -1,0 +1,238 @@
+// Stand-in for the device: the host's part (start the app, relay a user's input, show the screen).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.Support.Design.Widget;
+using Android.Support.V4.View;
+using Android.Support.V4.Widget;
+using Android.Views;
+using Android.Views.InputMethods;
+using Android.Webkit;
+using Android.Widget;
+using OBRIVIK.MOB.PRO.Droid;
+
+namespace OBRIVIK.MOB.PRO.Device
+{
+    /// <summary>
+    /// Commands: tap ID, type ID TEXT, enter ID, item ID N, back, menu ID, refresh ID,
+    /// finger ok|fail, wait MS, screen. Each returns the screen as it is afterwards.
+    /// </summary>
+    public class Device
+    {
+        private readonly Dictionary<int, string> names = typeof(Resource.Id).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => f.Name);
+
+        public string Start()
+        {
+            Host.Launch(typeof(TicketPro));
+            return Screen();
+        }
+
+        public string Execute(string line)
+        {
+            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var argument = words.Length > 1 ? words[1] : string.Empty;
+            try
+            {
+                switch (words[0])
+                {
+                    case "tap":
+                        Act(argument, view => view.PerformClick());
+                        break;
+                    case "type":
+                        Act(argument, view =>
+                        {
+                            view.RequestFocus();
+                            ((TextView)view).Text = words.Length > 2 ? words[2] : string.Empty;
+                        });
+                        break;
+                    case "enter":
+                        Act(argument, view => ((TextView)view).OnEditorAction(ImeAction.Done));
+                        break;
+                    case "item":
+                        var position = int.Parse(words[2]);
+                        Act(argument, view =>
+                        {
+                            switch (view)
+                            {
+                                case AdapterView list:
+                                    list.PerformItemClick(position);
+                                    break;
+                                case ViewPager pager:
+                                    pager.CurrentItem = position;
+                                    break;
+                                case TabLayout tabs:
+                                    tabs.GetTabAt(position).Select();
+                                    break;
+                            }
+                        });
+                        break;
+                    case "back":
+                        Host.Act(() =>
+                        {
+                            var dialog = Host.Dialogs.LastOrDefault();
+                            if (dialog != null)
+                            {
+                                dialog.OnBackPressed();
+                            }
+                            else
+                            {
+                                Host.CurrentActivity.OnBackPressed();
+                            }
+                        });
+                        break;
+                    case "menu":
+                        var id = argument == "home" ? Android.Resource.Id.Home : Id(argument);
+                        Host.Act(() => Host.CurrentActivity.OptionsMenu.PerformIdentifierAction(id, 0));
+                        break;
+                    case "refresh":
+                        Act(argument, view => ((SwipeRefreshLayout)view).PerformRefresh());
+                        break;
+                    case "finger":
+                        Host.Finger(argument == "ok");
+                        break;
+                    case "wait":
+                        Thread.Sleep(int.Parse(argument));
+                        Host.WaitIdle();
+                        break;
+                    case "screen":
+                        break;
+                    default:
+                        return $"unknown command: {words[0]}";
+                }
+            }
+            catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is InvalidCastException)
+            {
+                return $"{e.Message}\n{Screen()}";
+            }
+
+            return Screen();
+        }
+
+        /// <summary>
+        /// The view with that id on the top dialog, else on the screen; it must be shown and
+        /// enabled to take the user's action.
+        /// </summary>
+        public View Find(string name)
+        {
+            var id = Id(name);
+            var view = Host.Dialogs.Reverse().Select(d => d.FindViewById(id)).FirstOrDefault(v => v != null)
+                ?? Host.CurrentActivity?.Window.DecorView.FindViewById(id);
+            return view ?? throw new ArgumentException($"{name} is not on the screen");
+        }
+
+        private void Act(string name, Action<View> action)
+        {
+            var view = Find(name);
+            if (!view.IsShown || !view.Enabled)
+            {
+                throw new InvalidOperationException($"{name} is {(view.IsShown ? "disabled" : "hidden")}");
+            }
+
+            Host.Act(() => action(view));
+        }
+
+        private int Id(string name)
+        {
+            var id = names.FirstOrDefault(n => n.Value == name).Key;
+            return id != 0 ? id : throw new ArgumentException($"no view id {name}");
+        }
+
+        /// <summary>
+        /// The activity and its title, every view with an id (type, text or hint, hidden,
+        /// disabled), list rows, open dialogs, the menu, errors nobody caught.
+        /// </summary>
+        public string Screen()
+        {
+            Host.WaitIdle();
+            var text = new StringBuilder();
+            var activity = Host.CurrentActivity;
+            text.AppendLine($"== {activity?.GetType().Name} \"{activity?.Title}\"");
+            if (activity != null)
+            {
+                Write(activity.Window.DecorView, text, "  ");
+                var items = activity.OptionsMenu;
+                for (var i = 0; items != null && i < items.Size(); i++)
+                {
+                    var item = items.GetItem(i);
+                    text.AppendLine($"  menu {(names.TryGetValue(item.ItemId, out var name) ? name : item.ItemId.ToString())} \"{item.Title}\"{(item.IsVisible ? string.Empty : " hidden")}");
+                }
+            }
+
+            foreach (var dialog in Host.Dialogs)
+            {
+                text.AppendLine("-- dialog");
+                Write(dialog.Window.DecorView, text, "  ");
+            }
+
+            if (Android.Support.V4.Hardware.Fingerprint.FingerprintManagerCompat.IsWaiting)
+            {
+                text.AppendLine("-- fingerprint: touch the sensor (finger ok | finger fail)");
+            }
+
+            foreach (var error in Host.Errors)
+            {
+                text.AppendLine($"!! {error.GetType().Name}: {error.Message}");
+            }
+
+            return text.ToString();
+        }
+
+        private void Write(View view, StringBuilder text, string indent)
+        {
+            if (names.TryGetValue(view.Id, out var name))
+            {
+                var state = view.IsShown ? (view.Enabled ? string.Empty : " disabled") : " hidden";
+                var content = view switch
+                {
+                    TextView t when t.Text.Length > 0 => $" \"{t.Text}\"",
+                    TextView t when !string.IsNullOrEmpty(t.Hint) => $" hint \"{t.Hint}\"",
+                    WebView w => $" {w.Url} \"{w.PageText}\"",
+                    TabLayout tabs => " " + string.Join(" | ", Enumerable.Range(0, tabs.TabCount).Select(i => (i == tabs.SelectedTabPosition ? "*" : string.Empty) + tabs.GetTabAt(i).Text)),
+                    _ => string.Empty
+                };
+                text.AppendLine($"{indent}{name} {view.GetType().Name}{content}{state}");
+            }
+
+            if (view is ListView list)
+            {
+                for (var i = 0; i < list.ChildCount; i++)
+                {
+                    var row = new List<string>();
+                    Texts(list.GetChildAt(i), row);
+                    text.AppendLine($"{indent}  [{i}] {string.Join(" | ", row)}");
+                }
+            }
+            else if (view is ViewPager pager)
+            {
+                if (pager.CurrentPage != null)
+                {
+                    Write(pager.CurrentPage, text, indent + "  ");
+                }
+            }
+            else if (view is ViewGroup group && (view.IsShown || view.Parent == null))
+            {
+                for (var i = 0; i < group.ChildCount; i++)
+                {
+                    Write(group.GetChildAt(i), text, indent);
+                }
+            }
+        }
+
+        private static void Texts(View view, List<string> row)
+        {
+            if (view is TextView t && t.IsShown && t.Text.Length > 0)
+            {
+                row.Add(t.Text);
+            }
+
+            for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
+            {
+                Texts(group.GetChildAt(i), row);
+            }
+        }
+    }
+}
