@@ -150,7 +150,8 @@ namespace OBRIVIK.MOB.PRO.Device
             Host.WaitIdle();
             var text = new StringBuilder();
             var activity = Host.CurrentActivity;
-            text.AppendLine($"== {activity?.GetType().Name} \"{activity?.Title}\"");
+            var subtitle = (activity as Android.Support.V7.App.AppCompatActivity)?.SupportActionBar?.Subtitle;
+            text.AppendLine($"== {activity?.GetType().Name} \"{activity?.Title}\"{(string.IsNullOrEmpty(subtitle) ? string.Empty : $" ({subtitle})")}");
             if (activity != null)
             {
                 Write(activity.Window.DecorView, text, "  ");

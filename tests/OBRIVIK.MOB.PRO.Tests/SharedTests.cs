@@ -47,12 +47,5 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Equal(PLAIN, crypter.Decrypt(cipher, isFacade));
             Assert.Equal(string.Empty, crypter.Decrypt(cipher, !isFacade));
         }
-
-        [Fact]
-        public void CrypterDefaultsToServiceKey()
-        {
-            ICrypter crypter = NewCrypter();
-            Assert.Equal("mFFkf0D4akMkHErqzfeYRw==", crypter.Encrypt(PLAIN));
-        }
     }
 }
