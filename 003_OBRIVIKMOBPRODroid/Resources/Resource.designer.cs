@@ -179,6 +179,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int extraPhoneNumber = 0x7f09004a;
             public const int filterButtonText = 0x7f090041;
             public const int filteredCostCenterList = 0x7f090040;
+            public const int gmapsButton = 0x7f0900ca;
             public const int goToStoreButtonText = 0x7f090063;
             public const int howToGetTextButton = 0x7f0900a6;
             public const int iconStatus = 0x7f090038;
@@ -208,6 +209,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int mainLayout = 0x7f090092;
             public const int mainView = 0x7f090002;
             public const int mainViewFlipper = 0x7f090014;
+            public const int mapView = 0x7f0900cb;
             public const int minMaxAmountSpaceView = 0x7f090025;
             public const int minMaxAmountTextView = 0x7f090026;
             public const int name = 0x7f0900bd;
@@ -242,6 +244,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int sectionLayout = 0x7f0900a8;
             public const int seeResultsButtonsText = 0x7f090054;
             public const int seeRouteIn = 0x7f0900a7;
+            public const int seeRouteInApps = 0x7f0900cc;
             public const int selectedReasonTextView = 0x7f090034;
             public const int sendButtonText = 0x7f09005a;
             public const int sendMailTo = 0x7f090044;
@@ -260,7 +263,10 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int spinnerPlaceHolderTextView = 0x7f090033;
             public const int splashAnimation = 0x7f090067;
             public const int stars = 0x7f090058;
+            public const int stationAddress = 0x7f0900cd;
+            public const int stationDistance = 0x7f0900ce;
             public const int stationList = 0x7f0900a5;
+            public const int stationName = 0x7f0900cf;
             public const int statusCardButton = 0x7f09001e;
             public const int statusCardTextView = 0x7f090011;
             public const int storeSection = 0x7f090060;
@@ -293,6 +299,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int vehicleIdentifier = 0x7f090050;
             public const int view = 0x7f0900bc;
             public const int viewPager = 0x7f09004d;
+            public const int wazeButton = 0x7f0900d0;
             public const int webView = 0x7f09004b;
         }
 
@@ -310,6 +317,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int CardList = 0x7f040009;
             public const int CardListItem = 0x7f04000a;
             public const int cell_option_item = 0x7f04000b;
+            public const int cell_station_item = 0x7f04001b;
             public const int cell_transaction_item = 0x7f04000c;
             public const int Configuration = 0x7f04000d;
             public const int DialogAcceptOrCancel = 0x7f04000e;

@@ -631,7 +631,7 @@ namespace Android.Views
                 {
                     var stand = typeof(View).Assembly;
                     type = tag.Contains('.')
-                        ? stand.GetTypes().Concat(ResourceTable.AppAssembly?.GetTypes() ?? new Type[0]).FirstOrDefault(t => string.Equals(t.FullName, tag, StringComparison.OrdinalIgnoreCase))
+                        ? stand.GetTypes().Concat(ResourceTable.AppAssembly?.GetTypes() ?? new Type[0]).FirstOrDefault(t => string.Equals(t.FullName, tag, StringComparison.OrdinalIgnoreCase) || string.Equals("com.google." + t.FullName, tag, StringComparison.OrdinalIgnoreCase))
                         : new[] { "Android.Widget.", "Android.Views.", "Android.Webkit." }.Select(ns => stand.GetType(ns + tag)).FirstOrDefault(t => t != null);
                     types[tag] = type = type != null && typeof(View).IsAssignableFrom(type) ? type : throw new InflateException("Binary XML file: Error inflating class " + tag);
                 }

@@ -13,14 +13,16 @@ using OBRIVIK.MOB.PRO.Shared.Views;
 namespace OBRIVIK.MOB.PRO.Droid.Activities
 {
     /// <summary>
-    /// Tabs over a pager: the accounts and the "more" menu, one fragment per page.
+    /// Tabs over a pager: the accounts, the stations map and the "more" menu, one fragment per page.
     /// </summary>
     [Activity(Label = "@string/app_name", Theme = "@style/AppTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class HomeActivity : BaseActivity<HomeViewModel>, IHomeView
     {
-        private const int PAGE_MORE = 1;
+        private const int PAGE_MAP = 1;
+        private const int PAGE_MORE = 2;
 
         private AccountListFragment accountListFragment;
+        private MapFragment mapFragment;
         private MoreFragment moreFragment;
         private IList<object> fragmentList;
 
@@ -44,8 +46,9 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             ViewModel.View = this;
 
             accountListFragment = new AccountListFragment();
+            mapFragment = new MapFragment();
             moreFragment = new MoreFragment();
-            fragmentList = new List<object> { accountListFragment, moreFragment };
+            fragmentList = new List<object> { accountListFragment, mapFragment, moreFragment };
 
             var tabLayout = FindViewById<TabLayout>(Resource.Id.tabLayout);
             var viewPager = FindViewById<Android.Support.V4.View.ViewPager>(Resource.Id.viewPager);
@@ -80,17 +83,24 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         }
 
         /// <summary>
-        /// The "more" page has no screen title of its own, so its tab title is shown. Its view
-        /// model is loaded the first time the page is shown.
+        /// The "more" and map pages have no screen title of their own, so their tab title is shown.
+        /// Their view models are loaded the first time the page is shown.
         /// </summary>
         private void OnPageSelected(int position)
         {
-            Title = position == PAGE_MORE ? moreFragment.Title : accountListFragment.ActivityTitle;
+            Title = position == PAGE_MORE ? moreFragment.Title : position == PAGE_MAP ? mapFragment.Title : accountListFragment.ActivityTitle;
 
             if (position == PAGE_MORE && !moreFragment.IsLoaded && moreFragment.Fragment != null)
             {
                 moreFragment.IsLoaded = true;
                 moreFragment.ViewModel.OnViewLoaded(null);
+            }
+
+            if (position == PAGE_MAP && !mapFragment.IsLoaded && mapFragment.Fragment != null)
+            {
+                mapFragment.IsLoaded = true;
+                mapFragment.ViewModel.OnViewLoaded(null);
+                mapFragment.ShowUserPosition();
             }
         }
     }
