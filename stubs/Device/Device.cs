@@ -18,7 +18,7 @@ using OBRIVIK.MOB.PRO.Droid;
 namespace OBRIVIK.MOB.PRO.Device
 {
     /// <summary>
-    /// Commands: tap ID, type ID TEXT, enter ID, item ID N, back, menu ID, refresh ID,
+    /// Commands: tap ID, type ID TEXT, enter ID, item ID N, back, menu ID|N, refresh ID,
     /// finger ok|fail, wait MS, screen. Each returns the screen as it is afterwards.
     /// </summary>
     public class Device
@@ -85,7 +85,7 @@ namespace OBRIVIK.MOB.PRO.Device
                         });
                         break;
                     case "menu":
-                        var id = argument == "home" ? Android.Resource.Id.Home : Id(argument);
+                        var id = argument == "home" ? Android.Resource.Id.Home : int.TryParse(argument, out var number) ? number : Id(argument);
                         Host.Act(() => Host.CurrentActivity.OptionsMenu.PerformIdentifierAction(id, 0));
                         break;
                     case "refresh":
