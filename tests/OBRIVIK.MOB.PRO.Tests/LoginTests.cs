@@ -41,6 +41,7 @@ namespace OBRIVIK.MOB.PRO.Tests
 
             Assert.StartsWith("== HomeActivity", Do("wait 500"));
             Assert.DoesNotContain("!!", screen);
+            Assert.Equal(2, Shared.Helpers.ThemingHelper.CurrentMaquila);
         }
 
         [Fact]
