@@ -24,6 +24,7 @@ namespace OBRIVIK.MOB.PRO.Device
     public class Device
     {
         private readonly Dictionary<int, string> names = typeof(Resource.Id).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => f.Name);
+        private readonly Dictionary<int, string> drawables = typeof(Resource.Drawable).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => f.Name);
 
         public string Start()
         {
@@ -66,6 +67,9 @@ namespace OBRIVIK.MOB.PRO.Device
                                     break;
                                 case TabLayout tabs:
                                     tabs.GetTabAt(position).Select();
+                                    break;
+                                case ViewGroup rows:
+                                    rows.GetChildAt(position).PerformClick();
                                     break;
                             }
                         });
@@ -214,6 +218,19 @@ namespace OBRIVIK.MOB.PRO.Device
                     Write(pager.CurrentPage, text, indent + "  ");
                 }
             }
+            else if (view is ViewGroup rows && names.ContainsKey(view.Id) && rows.ChildCount > 0 && Enumerable.Range(0, rows.ChildCount).All(i => rows.GetChildAt(i) is ViewGroup && !Named(rows.GetChildAt(i))))
+            {
+                // Rows built by code without ids, e.g. the options of a setting, with their icons.
+                for (var i = 0; view.IsShown && i < rows.ChildCount; i++)
+                {
+                    var row = new List<string>();
+                    Texts(rows.GetChildAt(i), row);
+                    var cells = (ViewGroup)rows.GetChildAt(i);
+                    row.AddRange(Enumerable.Range(0, cells.ChildCount).Select(c => (cells.GetChildAt(c) as ImageView)?.Drawable as Android.Graphics.Drawables.BitmapDrawable)
+                        .Where(d => d != null && drawables.ContainsKey(d.ResourceId)).Select(d => drawables[d.ResourceId]));
+                    text.AppendLine($"{indent}  [{i}] {string.Join(" | ", row)}");
+                }
+            }
             else if (view is ViewGroup group && (view.IsShown || view.Parent == null))
             {
                 for (var i = 0; i < group.ChildCount; i++)
@@ -221,6 +238,11 @@ namespace OBRIVIK.MOB.PRO.Device
                     Write(group.GetChildAt(i), text, indent);
                 }
             }
+        }
+
+        private bool Named(View view)
+        {
+            return names.ContainsKey(view.Id) || (view is ViewGroup group && Enumerable.Range(0, group.ChildCount).Any(i => Named(group.GetChildAt(i))));
         }
 
         private static void Texts(View view, List<string> row)
