@@ -73,7 +73,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             if (StorageService.AppRating > 0)
             {
                 View.Stars = StorageService.AppRating;
-                View.ShowRatingSection(GeneralService.AppVersion, StorageService.AppRating, StorageService.AppRatingComment);
+                View.ShowRatingSection(string.Format(AppResources.RateAppVersionRated, GeneralService.AppVersion), StorageService.AppRating, StorageService.AppRatingComment);
             }
         }
 
