@@ -20,6 +20,9 @@ namespace OBRIVIK.MOB.PRO.Tests
         protected DeviceTest()
         {
             Host.DataFolder = Path.Combine(Path.GetTempPath(), "obrivik-test-" + Guid.NewGuid());
+            // Process-wide flags a restart of the app would clear.
+            App.Instance.NeedShowRateModal = false;
+            App.Instance.IsRateOmited = false;
             Server.Start();
         }
 

@@ -10,13 +10,6 @@ namespace OBRIVIK.MOB.PRO.Tests
 {
     public class HomeTests : DeviceTest
     {
-        public HomeTests()
-        {
-            // Process-wide flags a restart of the app would clear.
-            App.Instance.NeedShowRateModal = false;
-            App.Instance.IsRateOmited = false;
-        }
-
         private static IStorageService Storage => App.Instance.ServiceLocator.Get<IStorageService>();
 
         [Fact]
@@ -25,13 +18,13 @@ namespace OBRIVIK.MOB.PRO.Tests
             var screen = LogIn();
 
             Assert.StartsWith("== HomeActivity \"Inicio\"", screen);
-            Assert.Contains("tabLayout TabLayout *Cuentas | Más", screen);
+            Assert.Contains("tabLayout TabLayout *Cuentas | Estaciones | Más", screen);
             Assert.Contains("[0] TD | TRANSPORTES DEL VALLE | $50,000.00 MXN", screen);
             Assert.Contains("[1] TD | TRANSPORTES DEL VALLE REPARTO | $12,500.50 MXN", screen);
             Assert.Contains("noAccounts TextView \"No tienes cuentas\" hidden", screen);
 
-            Assert.Contains("== HomeActivity \"Más\"", Do("item viewPager 1"));
-            Assert.Contains("tabLayout TabLayout Cuentas | *Más", Device.Screen());
+            Assert.Contains("== HomeActivity \"Más\"", Do("item viewPager 2"));
+            Assert.Contains("tabLayout TabLayout Cuentas | Estaciones | *Más", Device.Screen());
             Assert.Contains("logoutButton Button \"Cerrar sesión\"", Device.Screen());
             Assert.Contains("== HomeActivity \"Inicio\"", Do("item tabLayout 0"));
         }
@@ -117,7 +110,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void ConfigurationKeepsBothTimes()
         {
             LogIn();
-            var screen = Do("item tabLayout 1", "tap configurationLayout");
+            var screen = Do("item tabLayout 2", "tap configurationLayout");
             Assert.StartsWith("== ConfigurationActivity \"Configuración\"", screen);
             Assert.Contains("[0] 3 minutos | radiobutton_active", screen);
             Assert.Contains("[0] 15 minutos | radiobutton_active", screen);
@@ -137,7 +130,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void ChosenMinutesReachTheInactivityTimerAndTheLoginLock(int inactivityRow, int inactivity, int lockRow, int lockMinutes)
         {
             LogIn();
-            Do("item tabLayout 1", "tap configurationLayout", $"item settingsInactivityDataLinearLayout {inactivityRow}", $"item settingsSessionLockDataLinearLayout {lockRow}");
+            Do("item tabLayout 2", "tap configurationLayout", $"item settingsInactivityDataLinearLayout {inactivityRow}", $"item settingsSessionLockDataLinearLayout {lockRow}");
             Assert.Equal(inactivity, Storage.InactivityTime);
 
             Do("back", "tap logoutButton", "type txt_user gerente", "type txt_password wrong", "tap cmd_login", "tap cmd_login");
@@ -150,11 +143,11 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void TimesAreKeptPerUser()
         {
             LogIn();
-            Do("item tabLayout 1", "tap configurationLayout", "item settingsInactivityDataLinearLayout 2", "back", "tap logoutButton");
+            Do("item tabLayout 2", "tap configurationLayout", "item settingsInactivityDataLinearLayout 2", "back", "tap logoutButton");
 
             Do("type txt_user consulta", "type txt_password Consulta123", "tap cmd_login", "finger ok");
             Assert.Equal(3, Storage.InactivityTime);
-            Assert.Contains("[0] 3 minutos | radiobutton_active", Do("item tabLayout 1", "tap configurationLayout"));
+            Assert.Contains("[0] 3 minutos | radiobutton_active", Do("item tabLayout 2", "tap configurationLayout"));
 
             Do("back", "tap logoutButton", "type txt_user gerente", "type txt_password Gerente123", "tap cmd_login", "finger ok");
             Assert.Equal(10, Storage.InactivityTime);
@@ -164,7 +157,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void RateAppSendsStarsAndCommentToTheServerAndShowsTheRatingGiven()
         {
             LogIn();
-            var screen = Do("item tabLayout 1", "tap rateAppLayout");
+            var screen = Do("item tabLayout 2", "tap rateAppLayout");
             Assert.StartsWith("== RateAppActivity", screen);
             Assert.Contains("sendButtonText Button \"Enviar\" disabled", screen);
             Assert.Contains("is disabled", Do("tap sendButtonText"));
@@ -190,7 +183,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void ALowRatingThanksWithoutAskingForTheStore(int stars, string subtitle)
         {
             LogIn();
-            Do("item tabLayout 1", "tap rateAppLayout");
+            Do("item tabLayout 2", "tap rateAppLayout");
 
             Assert.Contains($"subtitle TextView \"{subtitle}\"", Do($"item stars {stars - 1}"));
             var screen = Do("tap sendButtonText");
@@ -237,7 +230,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         {
             LogIn();
 
-            var screen = Do("item tabLayout 1", "tap logoutButton");
+            var screen = Do("item tabLayout 2", "tap logoutButton");
 
             Assert.StartsWith("== LoginActivity", screen);
             Assert.DoesNotContain("-- fingerprint", screen);
