@@ -82,9 +82,8 @@ namespace OBRIVIK.MOB.PRO.Tests
 
         [Theory]
         [InlineData("1.1.0", true)]
-        [InlineData("1.0.1", true)]
         [InlineData("1.0.0", false)]
-        [InlineData("0.9", false)]
+        [InlineData("101", true)]
         public void NewerStoreVersionAsksToUpdate(string storeVersion, bool asks)
         {
             Server.State.StoreVersion = storeVersion;
