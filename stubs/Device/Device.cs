@@ -68,8 +68,8 @@ namespace OBRIVIK.MOB.PRO.Device
                                 case TabLayout tabs:
                                     tabs.GetTabAt(position).Select();
                                     break;
-                                case ViewGroup rows:
-                                    rows.GetChildAt(position).PerformClick();
+                                case ViewGroup group:
+                                    Rows(group)[position].PerformClick();
                                     break;
                             }
                         });
@@ -218,17 +218,14 @@ namespace OBRIVIK.MOB.PRO.Device
                     Write(pager.CurrentPage, text, indent + "  ");
                 }
             }
-            else if (view is ViewGroup rows && names.ContainsKey(view.Id) && rows.ChildCount > 0 && Enumerable.Range(0, rows.ChildCount).All(i => rows.GetChildAt(i) is ViewGroup && !Named(rows.GetChildAt(i))))
+            else if (view is ViewGroup rows && name != null && view.IsShown && !HasId(view))
             {
-                // Rows built by code without ids, e.g. the options of a setting, with their icons.
-                for (var i = 0; view.IsShown && i < rows.ChildCount; i++)
+                var i = 0;
+                foreach (var row in Rows(rows))
                 {
-                    var row = new List<string>();
-                    Texts(rows.GetChildAt(i), row);
-                    var cells = (ViewGroup)rows.GetChildAt(i);
-                    row.AddRange(Enumerable.Range(0, cells.ChildCount).Select(c => (cells.GetChildAt(c) as ImageView)?.Drawable as Android.Graphics.Drawables.BitmapDrawable)
-                        .Where(d => d != null && drawables.ContainsKey(d.ResourceId)).Select(d => drawables[d.ResourceId]));
-                    text.AppendLine($"{indent}  [{i}] {string.Join(" | ", row)}");
+                    var texts = new List<string>();
+                    Texts(row, texts, drawables);
+                    text.AppendLine($"{indent}  [{i++}] {string.Join(" | ", texts)}");
                 }
             }
             else if (view is ViewGroup group && (view.IsShown || view.Parent == null))
@@ -240,21 +237,55 @@ namespace OBRIVIK.MOB.PRO.Device
             }
         }
 
-        private bool Named(View view)
+        /// <summary>
+        /// Whether a view below this one has an id.
+        /// </summary>
+        private bool HasId(View view)
         {
-            return names.ContainsKey(view.Id) || (view is ViewGroup group && Enumerable.Range(0, group.ChildCount).Any(i => Named(group.GetChildAt(i))));
+            for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
+            {
+                if (names.ContainsKey(group.GetChildAt(i).Id) || HasId(group.GetChildAt(i)))
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
-        private static void Texts(View view, List<string> row)
+        /// <summary>
+        /// The rows a view group built in code holds (reason lists, filter tags): the children of
+        /// the first group below it with more than one child, or of its last group.
+        /// </summary>
+        private static List<View> Rows(ViewGroup group)
+        {
+            while (group.ChildCount == 1 && group.GetChildAt(0) is ViewGroup single)
+            {
+                group = single;
+            }
+
+            return Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).ToList();
+        }
+
+        /// <summary>
+        /// The texts shown in a row, and with icons given, the names of its images (an option's
+        /// radio button, a star).
+        /// </summary>
+        private static void Texts(View view, List<string> row, Dictionary<int, string> icons = null)
         {
             if (view is TextView t && t.IsShown && t.Text.Length > 0)
             {
                 row.Add(t.Text);
             }
 
+            if (icons != null && (view as ImageView)?.Drawable is Android.Graphics.Drawables.BitmapDrawable image && icons.TryGetValue(image.ResourceId, out var icon))
+            {
+                row.Add(icon);
+            }
+
             for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
             {
-                Texts(group.GetChildAt(i), row);
+                Texts(group.GetChildAt(i), row, icons);
             }
         }
     }
