@@ -124,11 +124,13 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
                 tcs.SetResult(false);
             };
 
-            // The stacked entry is dropped only when parameters are given, so a pop without
-            // parameters leaves the stack as it was.
-            if (activityStack.Any() && parameters != null)
+            // The stacked entry is dropped on every pop; with parameters it is loaded again.
+            if (activityStack.Any())
             {
-                activityStack.Last().SetPropValue("IsLoaded", false);
+                if (parameters != null)
+                {
+                    activityStack.Last().SetPropValue("IsLoaded", false);
+                }
                 activityStack.Remove(activityStack.Last());
             }
 
