@@ -244,6 +244,8 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
 
         public async Task LoadCardList()
         {
+            // A new load runs whatever an earlier push cancelled.
+            this.cancel = false;
             this.View.IsLoading = true;
             // The first request always asks for page 0. Later pages are fetched by
             // ValidateResponse.
