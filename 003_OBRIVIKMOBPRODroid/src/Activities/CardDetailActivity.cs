@@ -493,6 +493,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             FindViewById<TextView>(Resource.Id.balanceCentsTextView).SetTextColor(ThemingHelper.CurrentTheme.Colors.balanceTextColor.ToColor());
             FindViewById<TextView>(Resource.Id.currencyTextView).SetTextColor(ThemingHelper.CurrentTheme.Colors.balanceTextColor.ToColor());
             AndroidExtensions.Theming(FindViewById<TextView>(Resource.Id.cardStatusTextView), ThemingHelper.CurrentTheme.Colors.cardStatusTextColor.ToColor(), ThemingHelper.CurrentTheme.Fonts.MainLightFont.ToFont(), 14);
+            FindViewById<TextView>(Resource.Id.cardStatusTextView).Text = AppResources.CardDetailAvailable;
 
             var cardDetailTextColor = ThemingHelper.CurrentTheme.Colors.cardDetailsTextColor.ToColor();
             // Same 204 alpha (80% opacity) as in OnCreate, so an active card looks as it did at
