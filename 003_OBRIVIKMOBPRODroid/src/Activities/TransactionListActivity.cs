@@ -23,14 +23,32 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         /// </summary>
         private const int SEPARATOR = -1;
 
-        public string SearchText { get; set; }
-        public string SearchPlaceholder { get; set; }
+        public string SearchText
+        {
+            get => FindViewById<EditText>(Resource.Id.transactionSearchEditText).Text;
+            set => FindViewById<EditText>(Resource.Id.transactionSearchEditText).Text = value;
+        }
+
+        public string SearchPlaceholder
+        {
+            get => FindViewById<EditText>(Resource.Id.transactionSearchEditText).Hint;
+            set => FindViewById<EditText>(Resource.Id.transactionSearchEditText).Hint = value;
+        }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState, Resource.Layout.TransactionList);
             SetBackButton();
             this.ViewModel.View = this;
+
+            // Searches once the transactions are shown.
+            FindViewById<EditText>(Resource.Id.transactionSearchEditText).AfterTextChanged += (s, e) =>
+            {
+                if (FindViewById<ListView>(Resource.Id.listView).Adapter != null)
+                {
+                    ViewModel.FilterTransactionsByString();
+                }
+            };
         }
 
         public void ShowTransactionList(IList<Transaction> transactionList)
