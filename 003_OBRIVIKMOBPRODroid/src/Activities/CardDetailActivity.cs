@@ -503,7 +503,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             FindViewById<TextView>(Resource.Id.costCenterValueTextView).SetTextColor(cardDetailTextColor);
             FindViewById<TextView>(Resource.Id.cardGroupLabelTextView).SetTextColor(cardDetailTextColor);
             FindViewById<TextView>(Resource.Id.cardGroupValueTextView).SetTextColor(cardDetailTextColor);
-            FindViewById<ViewFlipper>(Resource.Id.mainViewFlipper).DisplayedChild = STATE_DETAIL;
+            // Back to the state asked for (the assign panel in the assign flow), not always the detail.
+            ShowHideStates();
         }
 
         private void SetUpCancelledCard()
