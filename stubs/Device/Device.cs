@@ -84,7 +84,7 @@ namespace OBRIVIK.MOB.PRO.Device
                             }
                             else
                             {
-                                Host.CurrentActivity.OnBackPressed();
+                                Host.CurrentActivity?.OnBackPressed();
                             }
                         });
                         break;
