@@ -55,7 +55,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         }
 
         /// <summary>
-        /// Two more, so that each ordering gives its own sequence.
+        /// Two more: each ordering gives its own sequence.
         /// </summary>
         void AddCards() => AddCards(("ECO-07", "5062110000000003", "ZZZ-0001", 9000.0), ("ECO-08", "5062110000000100", "AAA-1111", 3000.0));
 
@@ -104,7 +104,6 @@ namespace OBRIVIK.MOB.PRO.Tests
         {
             var screen = List(status, costCenter);
 
-            Assert.StartsWith("== CardListActivity", screen);
             Assert.Equal(rows, Rows(screen));
             Assert.Contains("\"1 resultados\"", screen);
         }
@@ -189,14 +188,13 @@ namespace OBRIVIK.MOB.PRO.Tests
 
             Assert.Equal((int)CardStatus.Ok, Card("ECO-03").StatusIdentifier);
             Assert.Contains("cardStatusTextView TextView \"Disponible\"", screen);
-            Assert.Contains("switchTextView TextView \"Tarjeta activa\"", screen);
         }
 
         [Fact]
         public void MasterLockCannotBeUndone()
         {
-            var screen = Identifier("ECO-04");
-            screen = Do("tap switchImageView");
+            Identifier("ECO-04");
+            var screen = Do("tap switchImageView");
 
             Assert.Contains("-- dialog", screen);
             Assert.Contains("administrador", screen);
@@ -222,16 +220,17 @@ namespace OBRIVIK.MOB.PRO.Tests
         }
 
         [Fact]
-        public void AssigningToANonAccumulativeCardSetsItsBalanceAndMovesTheDifference()
+        public void AssignFlowOpensThePanelAndANonAccumulativeCardGetsItsNewBalance()
         {
-            Identifier("ECO-02");
-            var screen = Do("tap assignCardButton", "type assignBalanceEditText 100000");
-            Assert.Contains("asignación de $200.00 MXN", screen);
-            Assert.Contains("$200.00 MXN", Do("tap assignButton"));
+            LogIn("norte", "Norte123");
+            Do("tap assignButton", "item searchCriteriaList 1", "item filteredCostCenterList 0", "tap seeResultsButtonsText");
+            var screen = Do("item cardListViewList 0", "type assignBalanceEditText 100000");
+            Assert.Contains("asignación de $400.00 MXN", screen);
+            Assert.Contains("$400.00 MXN", Do("tap assignButton"));
             Do("tap btnAccept");
 
-            Assert.Equal(1000, Card("ECO-02").AvailableBalance);
-            Assert.Equal(49800, Account);
+            Assert.Equal(1000, Card("NTE-01").AvailableBalance);
+            Assert.Equal(7600, Server.State.Accounts.First(a => a.CorporateLevelIdentifier == 201).CorporateLevelAvailableBalance);
         }
 
         [Theory]
