@@ -283,6 +283,7 @@ namespace OBRIVIK.MOB.PRO.Tests
             screen = Do("type transactionSearchEditText 650");
             Assert.Contains("-$650.00 MXN", screen);
             Assert.DoesNotContain("-$420.50 MXN", screen);
+            Assert.StartsWith("== CardDetailActivity", Do("back"));
         }
     }
 }
