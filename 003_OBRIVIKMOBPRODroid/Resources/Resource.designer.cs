@@ -280,7 +280,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             public const int symbolTextView = 0x7f090021;
             public const int tabLayout = 0x7f09004c;
             public const int transactionListView = 0x7f09002f;
-            public const int transactionSearchEditText = 0x7f0900ca;
+            public const int transactionSearchEditText = 0x7f0900d1;
             public const int transactionsContainer = 0x7f090017;
             public const int transactionsEmptyView = 0x7f09003a;
             public const int transactionsImageView = 0x7f090018;

@@ -11,14 +11,6 @@ namespace OBRIVIK.MOB.PRO.Tests
 {
     public class CardTests : DeviceTest
     {
-        /// <summary>
-        /// The app is one per process: an earlier card list must not bring the rating dialog.
-        /// </summary>
-        public CardTests()
-        {
-            App.Instance.NeedShowRateModal = false;
-        }
-
         CardDTO Card(string identifier) => Server.State.Cards.First(c => c.IdentifierNumber == identifier);
 
         double Account => Server.State.Accounts.First(a => a.CorporateLevelIdentifier == 101).CorporateLevelAvailableBalance;
