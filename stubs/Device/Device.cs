@@ -204,7 +204,7 @@ namespace OBRIVIK.MOB.PRO.Device
 
             if (view is ListView list)
             {
-                for (var i = 0; i < list.ChildCount; i++)
+                for (var i = 0; list.IsShown && i < list.ChildCount; i++)
                 {
                     var row = new List<string>();
                     Texts(list.GetChildAt(i), row);
