@@ -439,7 +439,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         /// <summary>
         /// An empty status leaves the view as it is. Otherwise every text is first set to white and
         /// the flipper shows the other-status child; the status-specific setup then overrides this.
-        /// Active and blocked cards go back to the detail child.
+        /// Active cards go back to the state asked for (e.g. the assign panel), blocked cards to the
+        /// detail child.
         /// </summary>
         private void PrepareViewByStatus(string cardStatus)
         {

@@ -54,12 +54,11 @@ namespace OBRIVIK.MOB.PRO.Shared.Helpers
         }
 
         /// <summary>
-        /// The maquila's own text ("Key_Maquila") when there is one, otherwise the plain key.
+        /// The text the resources hold under that key.
         /// </summary>
         public static string GetText(string key)
         {
-            return AppResources.ResourceManager.GetString($"{key}_{CurrentMaquila}", AppResources.Culture)
-                ?? AppResources.ResourceManager.GetString(key, AppResources.Culture);
+            return AppResources.ResourceManager.GetString(key, AppResources.Culture);
         }
     }
 }
