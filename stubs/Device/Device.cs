@@ -1,11 +1,15 @@
 // Stand-in for the device: the host's part (start the app, relay a user's input, show the screen).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
 using Android.App;
+using Android.Content;
+using Android.Gms.Maps;
+using Android.Gms.Maps.Model;
 using Android.Support.Design.Widget;
 using Android.Support.V4.View;
 using Android.Support.V4.Widget;
@@ -19,12 +23,17 @@ namespace OBRIVIK.MOB.PRO.Device
 {
     /// <summary>
     /// Commands: tap ID, type ID TEXT, enter ID, item ID N, back, menu ID|N, refresh ID,
-    /// finger ok|fail, wait MS, screen. Each returns the screen as it is afterwards.
+    /// finger ok|fail, pan LAT LNG, marker N, wait MS, screen. Each returns the screen as it is
+    /// afterwards, then what the app handed to other apps since the last command.
     /// </summary>
     public class Device
     {
         private readonly Dictionary<int, string> names = typeof(Resource.Id).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => f.Name);
         private readonly Dictionary<int, string> drawables = typeof(Resource.Drawable).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => f.Name);
+        private int intentsShown = Host.StartedIntents.Count;
+        private ClipData clipShown = Clip;
+
+        private static ClipData Clip => ((ClipboardManager)Application.Context.GetSystemService(Context.ClipboardService)).PrimaryClip;
 
         public string Start()
         {
@@ -98,6 +107,13 @@ namespace OBRIVIK.MOB.PRO.Device
                     case "finger":
                         Host.Finger(argument == "ok");
                         break;
+                    case "pan":
+                        var target = new LatLng(double.Parse(argument, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
+                        Act("mapView", view => ((MapView)view).Map.MoveCamera(CameraUpdateFactory.NewLatLng(target)));
+                        break;
+                    case "marker":
+                        Act("mapView", view => ((MapView)view).Map.PerformMarkerClick(((MapView)view).Map.Markers[int.Parse(argument)]));
+                        break;
                     case "wait":
                         Thread.Sleep(int.Parse(argument));
                         Host.WaitIdle();
@@ -147,7 +163,8 @@ namespace OBRIVIK.MOB.PRO.Device
 
         /// <summary>
         /// The activity and its title, every view with an id (type, text or hint, hidden,
-        /// disabled), list rows, open dialogs, the menu, errors nobody caught.
+        /// disabled), list rows, open dialogs, the menu, errors nobody caught, and a "->" line for
+        /// each intent started and the clipboard set since the last screen.
         /// </summary>
         public string Screen()
         {
@@ -183,6 +200,18 @@ namespace OBRIVIK.MOB.PRO.Device
                 text.AppendLine($"!! {error.GetType().Name}: {error.Message}");
             }
 
+            foreach (var intent in Host.StartedIntents.Skip(intentsShown))
+            {
+                intentsShown++;
+                text.AppendLine($"-> {(intent.Action == Intent.ActionChooser ? intent.Extras[Intent.ExtraIntent] : intent)}");
+            }
+
+            if (Clip != clipShown)
+            {
+                clipShown = Clip;
+                text.AppendLine($"-> clipboard \"{clipShown?.Text}\"");
+            }
+
             return text.ToString();
         }
 
@@ -196,6 +225,7 @@ namespace OBRIVIK.MOB.PRO.Device
                     TextView t when t.Text.Length > 0 => $" \"{t.Text}\"",
                     TextView t when !string.IsNullOrEmpty(t.Hint) => $" hint \"{t.Hint}\"",
                     WebView w => $" {w.Url} \"{w.PageText}\"",
+                    MapView m => Map(m.Map),
                     TabLayout tabs => " " + string.Join(" | ", Enumerable.Range(0, tabs.TabCount).Select(i => (i == tabs.SelectedTabPosition ? "*" : string.Empty) + tabs.GetTabAt(i).Text)),
                     _ => string.Empty
                 };
@@ -238,6 +268,16 @@ namespace OBRIVIK.MOB.PRO.Device
         }
 
         /// <summary>
+        /// The camera's centre and zoom, the markers, and the end of a route line.
+        /// </summary>
+        private static string Map(GoogleMap map)
+        {
+            string Point(LatLng point) => string.Format(CultureInfo.InvariantCulture, "{0:0.####},{1:0.####}", point.Latitude, point.Longitude);
+            var route = map.Polylines.LastOrDefault();
+            return $" {Point(map.CameraPosition.Target)} zoom {map.CameraPosition.Zoom.ToString(CultureInfo.InvariantCulture)} | {map.Markers.Count} markers{(route == null ? string.Empty : $" | route to {Point(route.Points.Last())}")}";
+        }
+
+        /// <summary>
         /// Whether a view below this one has an id.
         /// </summary>
         private bool HasId(View view)
@@ -269,7 +309,7 @@ namespace OBRIVIK.MOB.PRO.Device
 
         /// <summary>
         /// The texts shown in a row, and with icons given, the names of its images (an option's
-        /// radio button, a star).
+        /// radio button, a star), " dim" when drawn at alpha below 1.
         /// </summary>
         private static void Texts(View view, List<string> row, Dictionary<int, string> icons = null)
         {
@@ -280,7 +320,7 @@ namespace OBRIVIK.MOB.PRO.Device
 
             if (icons != null && (view as ImageView)?.Drawable is Android.Graphics.Drawables.BitmapDrawable image && icons.TryGetValue(image.ResourceId, out var icon))
             {
-                row.Add(icon);
+                row.Add(view.Alpha < 1 ? icon + " dim" : icon);
             }
 
             for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)

@@ -1,6 +1,4 @@
-using System.Linq;
 using Android.App;
-using Android.Content;
 using Android.Webkit;
 using Xunit;
 
@@ -8,8 +6,6 @@ namespace OBRIVIK.MOB.PRO.Tests
 {
     public class ContactFaqTests : DeviceTest
     {
-        private static string LastIntent => Host.StartedIntents.LastOrDefault()?.ToString();
-
         [Fact]
         public void ContactWritesAndCallsOnlyOnceTheCallIsAllowed()
         {
@@ -19,15 +15,12 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("mail TextView \"contacto@obrivik.mx\"", screen);
             Assert.Contains("phoneNumber TextView \"800 000 0000\"", screen);
 
-            Do("tap mail");
-            Assert.Equal("android.intent.action.SENDTO mailto:contacto@obrivik.mx", LastIntent);
+            Assert.Contains("-> android.intent.action.SENDTO mailto:contacto@obrivik.mx\n", Do("tap mail"));
 
-            var intents = Host.StartedIntents.Count;
-            Assert.Contains("btnAccept Button \"Permitir\"", Do("tap phoneNumber"));
-            Do("tap btnCancel");
-            Assert.Equal(intents, Host.StartedIntents.Count);
-            Do("tap phoneNumber", "tap btnAccept");
-            Assert.Equal("android.intent.action.CALL tel:800 000 0000", LastIntent);
+            screen = Do("tap phoneNumber");
+            Assert.Contains("btnAccept Button \"Permitir\"", screen);
+            Assert.DoesNotContain("->", screen + Do("tap btnCancel"));
+            Assert.Contains("-> android.intent.action.CALL tel:800 000 0000\n", Do("tap phoneNumber", "tap btnAccept"));
 
             Assert.StartsWith("== LoginActivity", Do("back"));
         }
@@ -42,14 +35,9 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains($"webView WebView {url} ", screen);
             Assert.Contains("¿Cómo bloqueo una tarjeta?", screen);
 
-            Do("menu 0");
-            Assert.Equal("android.intent.action.VIEW " + url, LastIntent);
-            Do("menu 1");
-            var clipboard = (ClipboardManager)Host.CurrentActivity.GetSystemService(Context.ClipboardService);
-            Assert.Equal(url, clipboard.PrimaryClip.Text);
-            Do("menu 2");
-            var share = (Intent)Host.StartedIntents.Last().Extras[Intent.ExtraIntent];
-            Assert.Equal("android.intent.action.SEND " + url, share.ToString());
+            Assert.Contains($"-> android.intent.action.VIEW {url}\n", Do("menu 0"));
+            Assert.Contains($"-> clipboard \"{url}\"", Do("menu 1"));
+            Assert.Contains($"-> android.intent.action.SEND {url}\n", Do("menu 2"));
 
             Assert.StartsWith("== LoginActivity", Do("back"));
         }

@@ -1,16 +1,9 @@
-using System.Linq;
-using Android.App;
-using Android.Gms.Maps;
-using Android.Gms.Maps.Model;
-using OBRIVIK.MOB.PRO.Droid;
 using Xunit;
 
 namespace OBRIVIK.MOB.PRO.Tests
 {
     public class MapTests : DeviceTest
     {
-        private GoogleMap Map => Host.CurrentActivity.FindViewById<MapView>(Resource.Id.mapView).Map;
-
         [Fact]
         public void MapTabListsTheStationsInsideTheVisibleAreaNearestFirst()
         {
@@ -20,7 +13,7 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("[0] Gasolinera Zócalo", screen);
             Assert.Contains("[1] Gasolinera Reforma", screen);
             Assert.DoesNotContain("Satélite", screen);
-            Assert.Equal(5, Map.Markers.Count);
+            Assert.Contains("mapView MapView 19.4326,-99.1332 zoom 12 | 5 markers\n", screen);
         }
 
         [Fact]
@@ -41,27 +34,20 @@ namespace OBRIVIK.MOB.PRO.Tests
             LogIn();
             Do("item tabLayout 1", "item stationList 1");
 
-            var screen = Do("tap howToGetTextButton");
-            var line = Assert.Single(Map.Polylines);
-            Assert.Equal(19.427, line.Points.Last().Latitude, 3);
-            Assert.Contains("wazeButton", screen);
-            Do("tap gmapsButton", "tap wazeButton");
-            var intents = string.Join(" ", Host.StartedIntents.Select(i => i.Data));
-            Assert.Contains("comgooglemaps://?saddr=19.4326,-99.1332&daddr=19.427,-99.1677", intents);
-            Assert.Contains("waze://?ll=19.427,-99.1677", intents);
+            Assert.Contains("| route to 19.427,-99.1677\n", Do("tap howToGetTextButton"));
+            Assert.Contains("-> android.intent.action.VIEW comgooglemaps://?saddr=19.4326,-99.1332&daddr=19.427,-99.1677", Do("tap gmapsButton"));
+            Assert.Contains("-> android.intent.action.VIEW waze://?ll=19.427,-99.1677", Do("tap wazeButton"));
         }
 
         [Fact]
-        public void SearchInThisAreaLoadsTheStationsOfTheMovedMap()
+        public void SearchInThisAreaLoadsTheStationsOfTheMovedMapAndAMarkerChoosesOne()
         {
             LogIn();
-            Do("item tabLayout 1");
-
-            Host.Act(() => Map.MoveCamera(CameraUpdateFactory.NewLatLngZoom(new LatLng(19.51, -99.233), 14)));
-            var screen = Do("tap searchInAreaTextButton");
+            var screen = Do("item tabLayout 1", "pan 19.51 -99.233", "tap searchInAreaTextButton");
 
             Assert.Contains("[0] Gasolinera Satélite", screen);
             Assert.DoesNotContain("Zócalo", screen);
+            Assert.Contains("howToGetTextButton Button \"Cómo llegar\"\n", Do("marker 0"));
         }
     }
 }
