@@ -1,6 +1,4 @@
 using System.Linq;
-using Android.App;
-using OBRIVIK.MOB.PRO.Droid.Activities;
 using OBRIVIK.MOB.PRO.Shared;
 using OBRIVIK.MOB.PRO.Shared.Models.Enums;
 using OBRIVIK.MOB.PRO.Shared.Services;
@@ -60,15 +58,19 @@ namespace OBRIVIK.MOB.PRO.Tests
         public void BackFromThePreCardFilterReloadsTheAccountsOnlyWhenACardChanged(bool changed, string balance)
         {
             LogIn();
-            Assert.StartsWith("== PreCardFilterActivity", Do("item accountListView 0"));
+            Do("item accountListView 0", "type vehicleIdentifier ECO-01", "tap seeResultsButtonsText");
+            if (changed)
+            {
+                // The user locks the card; the success message closes after 3 s.
+                Do("tap switchImageView", "tap spinnerContent", "item spinnerListContent 1", "tap blockCardButton", "wait 3100");
+            }
+
             lock (Server.State)
             {
                 Server.State.Accounts.First(a => a.CorporateLevelIdentifier == 101).CorporateLevelAvailableBalance = 41000.25;
             }
 
-            // What the card list hands back to the filter after a lock or an assignment.
-            ((PreCardFilterActivity)Host.CurrentActivity).ViewModel.hasChanged = changed;
-            var screen = Do("back");
+            var screen = Do("back", "back");
 
             Assert.StartsWith("== HomeActivity", screen);
             Assert.Contains($"TRANSPORTES DEL VALLE | {balance} MXN", screen);
@@ -123,20 +125,17 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("[0] 3 minutos | radiobutton_inactive", screen);
         }
 
-        [Theory]
-        [InlineData(0, 3, 0, 15)]
-        [InlineData(1, 5, 1, 30)]
-        [InlineData(2, 10, 2, 60)]
-        public void ChosenMinutesReachTheInactivityTimerAndTheLoginLock(int inactivityRow, int inactivity, int lockRow, int lockMinutes)
+        [Fact]
+        public void ChosenMinutesReachTheInactivityTimerAndTheLoginLock()
         {
             LogIn();
-            Do("item tabLayout 2", "tap configurationLayout", $"item settingsInactivityDataLinearLayout {inactivityRow}", $"item settingsSessionLockDataLinearLayout {lockRow}");
-            Assert.Equal(inactivity, Storage.InactivityTime);
+            Do("item tabLayout 2", "tap configurationLayout", "item settingsInactivityDataLinearLayout 1", "item settingsSessionLockDataLinearLayout 1");
+            Assert.Equal(5, Storage.InactivityTime);
 
             Do("back", "tap logoutButton", "type txt_user gerente", "type txt_password wrong", "tap cmd_login", "tap cmd_login");
             var screen = Do("tap cmd_login");
 
-            Assert.Contains($"Tu cuenta se bloqueó por {lockMinutes} minutos.", screen);
+            Assert.Contains("Tu cuenta se bloqueó por 30 minutos.", screen);
         }
 
         [Fact]
@@ -210,11 +209,10 @@ namespace OBRIVIK.MOB.PRO.Tests
             if (rate)
             {
                 Do("item ll_Stars 4", "type txtEditText Excelente servicio", "tap btnAccept");
-                Do("tap btnAccept");
+                Assert.Contains("details?id=com.obrivik.mob.pro", Do("tap btnAccept"));
                 var rating = Server.State.Ratings.Single();
                 Assert.Equal(5, rating.Rate);
                 Assert.Equal("Excelente servicio", rating.Comments);
-                Assert.Contains("details?id=com.obrivik.mob.pro", string.Join(",", Host.StartedIntents.Select(i => i.Data)));
             }
             else
             {

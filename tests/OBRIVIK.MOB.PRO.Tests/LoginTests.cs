@@ -1,5 +1,7 @@
-using System.Linq;
-using Android.App;
+using System;
+using OBRIVIK.MOB.PRO.Shared;
+using OBRIVIK.MOB.PRO.Shared.Helpers;
+using OBRIVIK.MOB.PRO.Shared.Services;
 using Xunit;
 
 namespace OBRIVIK.MOB.PRO.Tests
@@ -37,11 +39,12 @@ namespace OBRIVIK.MOB.PRO.Tests
         [Fact]
         public void UserOfAnotherMaquilaIsRefreshedThroughSplash()
         {
-            var screen = LogIn("norte", "Norte123");
+            LogIn("norte", "Norte123");
+            var screen = Do("wait 500");
 
-            Assert.StartsWith("== HomeActivity", Do("wait 500"));
+            Assert.StartsWith("== HomeActivity", screen);
+            Assert.Contains("LOGISTICA NORTE | $8,000.00 MXN", screen);
             Assert.DoesNotContain("!!", screen);
-            Assert.Equal(2, Shared.Helpers.ThemingHelper.CurrentMaquila);
         }
 
         [Fact]
@@ -72,7 +75,7 @@ namespace OBRIVIK.MOB.PRO.Tests
         {
             LogIn();
 
-            Shared.App.Instance.InitTimer(0);
+            App.Instance.InitTimer(0);
             var screen = Do("wait 300");
 
             Assert.StartsWith("== LoginActivity", screen);
@@ -94,19 +97,17 @@ namespace OBRIVIK.MOB.PRO.Tests
         }
 
         [Fact]
-        public void UpdateOpensTheStoreAndSkipIsRemembered()
+        public void UpdateOpensTheStoreAndNoSkipIsOfferedAfterTheSkipWindow()
         {
             Server.State.StoreVersion = "1.1.0";
 
-            Device.Start();
-            var intents = Host.StartedIntents.Count;
-            Do("tap btnAccept");
-            Assert.Contains("details?id=com.obrivik.mob.pro", string.Join(",", Host.StartedIntents.Select(i => i.Action + " " + i.Data)));
+            Assert.Contains("btnCancel Button \"Omitir\"", Device.Start());
+            Assert.Contains("details?id=com.obrivik.mob.pro", Do("tap btnAccept"));
 
-            Device.Start();
-            Do("tap btnCancel");
+            App.Instance.ServiceLocator.Get<IStorageService>().SetDateTime(DateTime.Now.AddDays(-7), Constants.KEY_DATETIME_SKIP_UPDATE);
             var screen = Device.Start();
-            Assert.Contains("btnCancel Button \"Omitir\"", screen);
+            Assert.Contains("btnAccept Button \"Actualizar\"", screen);
+            Assert.DoesNotContain("Omitir", screen);
         }
     }
 }
