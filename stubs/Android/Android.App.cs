@@ -228,9 +228,7 @@ namespace Android.App
     {
         public string Label { get; set; }
         public string Theme { get; set; }
-        public string Icon { get; set; }
         public bool MainLauncher { get; set; }
-        public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
     }
@@ -238,10 +236,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Theme { get; set; }
-        public string Icon { get; set; }
-        public bool AllowBackup { get; set; }
     }
 
     public class Application : ContextWrapper
@@ -310,8 +304,6 @@ namespace Android.App
 
         public View CurrentFocus => View.Focused != null && ((ViewGroup)Window.DecorView).HasFocus ? View.Focused : null;
 
-        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
-
         public MenuInflater MenuInflater { get; } = new MenuInflater();
 
         /// <summary>The options menu made by OnCreateOptionsMenu (stand-in only).</summary>
@@ -344,8 +336,6 @@ namespace Android.App
         internal bool IsResumed => state == State.Resumed;
 
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
-
-        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
 
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
@@ -397,7 +387,7 @@ namespace Android.App
         {
             menuPending = false;
             var menu = new Menu(OnOptionsItemSelected);
-            OptionsMenu = OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu) ? menu : new Menu(OnOptionsItemSelected);
+            OptionsMenu = OnCreateOptionsMenu(menu) ? menu : new Menu(OnOptionsItemSelected);
         }
 
         /// <summary>Fragments follow their activity (FragmentActivity).</summary>
@@ -488,13 +478,9 @@ namespace Android.App
 
         public event EventHandler DismissEvent;
 
-        public event EventHandler CancelEvent;
-
         public bool RequestWindowFeature(int featureId) => true;
 
         public void SetContentView(int layoutResID) => Window.SetContentView(layoutResID);
-
-        public void SetContentView(View view) => Window.SetContentView(view);
 
         public void SetCancelable(bool flag) => cancelable = flag;
 
@@ -530,7 +516,6 @@ namespace Android.App
         {
             if (IsShowing)
             {
-                new Handler().Post(() => CancelEvent?.Invoke(this, EventArgs.Empty));
                 Dismiss();
             }
         }

@@ -83,10 +83,6 @@ namespace Android.Content
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
-        public Intent()
-        {
-        }
-
         public Intent(string action) : this(action, null)
         {
         }
@@ -297,13 +293,11 @@ namespace Android.Content.PM
 {
     public enum ScreenOrientation
     {
-        Unspecified = -1,
         Portrait = 1
     }
 
     public enum PackageInfoFlags
     {
-        None = 0
     }
 
     public class PackageInfo : Java.Lang.Object
@@ -338,12 +332,7 @@ namespace Android.Content.Res
     {
         public ColorStateList(int[][] states, int[] colors)
         {
-            Colors = colors;
         }
-
-        public int[] Colors { get; }
-
-        public int DefaultColor => Colors.Length > 0 ? Colors[0] : 0;
 
         public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(new[] { new int[0] }, new int[] { color });
     }

@@ -8,10 +8,8 @@ namespace Android.Locations
     {
         public Location(string provider)
         {
-            Provider = provider;
         }
 
-        public string Provider { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
     }

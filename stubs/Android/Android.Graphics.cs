@@ -128,19 +128,13 @@ namespace Android.Graphics
         public Rect(int left, int top, int right, int bottom)
         {
             Left = left;
-            Top = top;
             Right = right;
-            Bottom = bottom;
         }
 
         public int Left { get; set; }
-        public int Top { get; set; }
         public int Right { get; set; }
-        public int Bottom { get; set; }
 
         public int Width() => Right - Left;
-
-        public int Height() => Bottom - Top;
     }
 }
 
@@ -198,8 +192,7 @@ namespace Android.Graphics.Drawables
 
     public enum ShapeType
     {
-        Rectangle = 0,
-        Oval = 1
+        Rectangle = 0
     }
 
     public class GradientDrawable : Drawable

@@ -9,7 +9,6 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Lollipop = 21,
         P = 28,
         Q = 29
     }
@@ -82,8 +81,6 @@ namespace Android.OS
             thread = new Thread(Loop) { IsBackground = true, Name = "UI" };
             thread.Start();
         }
-
-        public static Looper MyLooper() => MainLooper.IsCurrentThread ? MainLooper : null;
 
         public bool IsCurrentThread => Thread.CurrentThread == thread;
 
@@ -205,26 +202,9 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
-        private readonly Looper looper;
-
-        public Handler() : this(Looper.MainLooper)
-        {
-        }
-
-        public Handler(Looper looper)
-        {
-            this.looper = looper ?? Looper.MainLooper;
-        }
-
         public bool Post(Action action)
         {
-            looper.Post(action, 0);
-            return true;
-        }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            looper.Post(action, delayMillis);
+            Looper.MainLooper.Post(action, 0);
             return true;
         }
 

@@ -17,7 +17,7 @@ namespace Android.Support.V4.App
     using View = Android.Views.View;
 
     /// <summary>
-    /// A fragment: OnCreateView and OnViewCreated when its pager shows it, then OnResume and
+    /// A fragment: OnCreateView when its pager shows it, then OnResume and
     /// OnPause with its activity.
     /// </summary>
     public class Fragment : Java.Lang.Object
@@ -26,15 +26,9 @@ namespace Android.Support.V4.App
 
         public FragmentActivity Activity { get; private set; }
 
-        public Context Context => Activity;
-
         public View View { get; private set; }
 
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState)
-        {
-        }
 
         public virtual void OnResume()
         {
@@ -48,11 +42,6 @@ namespace Android.Support.V4.App
         {
             Activity = activity;
             View = OnCreateView(LayoutInflater.From(activity), container, null);
-            if (View != null)
-            {
-                OnViewCreated(View, null);
-            }
-
             SetResumed(activity.IsResumed);
         }
 
@@ -135,11 +124,7 @@ namespace Android.Support.V4.View
 {
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        internal event Action Changed;
-
         public abstract int Count { get; }
-
-        public virtual void NotifyDataSetChanged() => Changed?.Invoke();
 
         internal abstract Android.Views.View InstantiatePage(ViewGroup container, int position);
     }
@@ -166,18 +151,12 @@ namespace Android.Support.V4.View
             get => adapter;
             set
             {
-                if (adapter != null)
-                {
-                    adapter.Changed -= Populate;
-                }
-
                 adapter = value;
                 pages.Clear();
                 RemoveAllViews();
                 currentItem = 0;
                 if (adapter != null)
                 {
-                    adapter.Changed += Populate;
                     new Handler().Post(Populate);
                 }
             }
@@ -261,18 +240,6 @@ namespace Android.Support.V4.OS
 {
     public class CancellationSignal : Java.Lang.Object
     {
-        internal Action OnCancel { get; set; }
-
-        public bool IsCanceled { get; private set; }
-
-        public void Cancel()
-        {
-            if (!IsCanceled)
-            {
-                IsCanceled = true;
-                OnCancel?.Invoke();
-            }
-        }
     }
 }
 
@@ -284,7 +251,6 @@ namespace Android.Support.V4.Hardware.Fingerprint
     /// </summary>
     public class FingerprintManagerCompat : Java.Lang.Object
     {
-        private const int ErrorCanceled = 5;
         private const int ErrorLockout = 7;
         private static AuthenticationCallback pending;
         private static int failures;
@@ -302,17 +268,6 @@ namespace Android.Support.V4.Hardware.Fingerprint
         {
             pending = callback;
             failures = 0;
-            if (cancel != null)
-            {
-                cancel.OnCancel = () =>
-                {
-                    if (pending == callback)
-                    {
-                        pending = null;
-                        callback.OnAuthenticationError(ErrorCanceled, new SpannableString("Fingerprint operation canceled."));
-                    }
-                };
-            }
         }
 
         internal static void Touch(bool ok)
@@ -379,8 +334,6 @@ namespace Android.Support.V4.Widget
 
         public bool Refreshing { get; set; }
 
-        public event EventHandler Refresh;
-
         public void SetOnRefreshListener(IOnRefreshListener listener) => this.listener = listener;
 
         /// <summary>The pull-down gesture (when enabled): shows the spinner and asks for a refresh.</summary>
@@ -393,7 +346,6 @@ namespace Android.Support.V4.Widget
 
             Refreshing = true;
             listener?.OnRefresh();
-            Refresh?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
@@ -417,26 +369,14 @@ namespace Android.Support.V7.App
 
     }
 
-    /// <summary>The top bar; its title is the activity's.</summary>
+    /// <summary>The top bar.</summary>
     public class ActionBar : Java.Lang.Object
     {
-        private readonly Android.App.Activity activity;
-
         internal ActionBar(Android.App.Activity activity)
         {
-            this.activity = activity;
-        }
-
-        public string Title
-        {
-            get => activity.Title;
-            set => activity.Title = value;
         }
 
         public string Subtitle { get; set; }
-
-        /// <summary>Whether the back (home as up) button shows (stand-in only).</summary>
-        public bool HomeAsUp { get; private set; }
 
         public bool IsShowing { get; private set; } = true;
 
@@ -444,7 +384,9 @@ namespace Android.Support.V7.App
         {
         }
 
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
+        {
+        }
 
         public void SetHomeAsUpIndicator(Drawable indicator)
         {
@@ -552,8 +494,6 @@ namespace Android.Support.Design.Widget
             public Drawable Icon { get; private set; }
 
             public int Position { get; internal set; } = -1;
-
-            public bool IsSelected => parent.selected == this;
 
             public Tab SetText(string text)
             {

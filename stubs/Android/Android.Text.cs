@@ -24,19 +24,12 @@ namespace Android.Text
             text = source ?? string.Empty;
         }
 
-        /// <summary>The spans set, in order (stand-in only).</summary>
-        public IList<Java.Lang.Object> Spans { get; } = new List<Java.Lang.Object>();
-
-        public int Length() => text.Length;
-
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
         {
             if (start < 0 || end > text.Length || start > end)
             {
                 throw new IndexOutOfRangeException($"setSpan ({start} ... {end}) ends beyond length {text.Length}");
             }
-
-            Spans.Add(what);
         }
 
         public override string ToString() => text;

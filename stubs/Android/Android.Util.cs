@@ -18,11 +18,7 @@ namespace Android.Util
     /// </summary>
     public static class Log
     {
-        public static int Debug(string tag, string msg) => Write("D", tag, msg);
-
         public static int Info(string tag, string msg) => Write("I", tag, msg);
-
-        public static int Warn(string tag, string msg) => Write("W", tag, msg);
 
         public static int Error(string tag, string msg) => Write("E", tag, msg);
 
@@ -38,6 +34,5 @@ namespace Android.Util
     /// </summary>
     public interface IAttributeSet
     {
-        string GetAttributeValue(string namespaceUri, string name);
     }
 }

@@ -52,12 +52,6 @@ namespace Android.Views
         Up = 1
     }
 
-    [Flags]
-    public enum MetaKeyStates
-    {
-        None = 0
-    }
-
     public interface IViewParent
     {
     }
@@ -67,14 +61,8 @@ namespace Android.Views
         private float x;
         private float y;
 
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, MetaKeyStates metaState)
-        {
-            return new MotionEvent { Action = action, x = x, y = y, RawX = x, RawY = y };
-        }
-
         public MotionEventActions Action { get; private set; }
         public float RawX { get; private set; }
-        public float RawY { get; private set; }
 
         public float GetX() => x;
 
@@ -87,12 +75,11 @@ namespace Android.Views
 
     /// <summary>
     /// A view: holds its state, raises its events when the device acts on it (PerformClick,
-    /// DispatchTouchEvent, RequestFocus), and draws nothing.
+    /// RequestFocus), and draws nothing.
     /// </summary>
     public class View : Java.Lang.Object
     {
         private static View focused;
-        private IOnTouchListener touchListener;
 
         public View(Context context)
         {
@@ -183,10 +170,9 @@ namespace Android.Views
         /// <summary>The view that has the focus, if any (stand-in only).</summary>
         internal static View Focused => focused;
 
-        public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-
-        /// <summary>Hands a touch to the touch listener, then to OnTouchEvent.</summary>
-        public bool DispatchTouchEvent(MotionEvent e) => (touchListener != null && touchListener.OnTouch(this, e)) || OnTouchEvent(e);
+        public void SetOnTouchListener(IOnTouchListener l)
+        {
+        }
 
         /// <summary>A release on an enabled view with a Click listener is a click.</summary>
         public virtual bool OnTouchEvent(MotionEvent e)
@@ -350,9 +336,7 @@ namespace Android.Views
     {
         int ItemId { get; }
         string Title { get; }
-        Drawable Icon { get; }
         bool IsVisible { get; }
-        IMenuItem SetIcon(Drawable icon);
         IMenuItem SetVisible(bool visible);
     }
 
@@ -361,7 +345,6 @@ namespace Android.Views
         int Size();
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
-        IMenuItem Add(string title);
         IMenuItem Add(int groupId, int itemId, int order, string title);
         bool PerformIdentifierAction(int id, int flags);
     }
@@ -384,8 +367,6 @@ namespace Android.Views
         public IMenuItem GetItem(int index) => items[index];
 
         public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
-
-        public IMenuItem Add(string title) => Add(0, 0, 0, title);
 
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
@@ -410,14 +391,7 @@ namespace Android.Views
 
             public int ItemId { get; }
             public string Title { get; private set; }
-            public Drawable Icon { get; private set; }
             public bool IsVisible { get; private set; } = true;
-
-            public IMenuItem SetIcon(Drawable icon)
-            {
-                Icon = icon;
-                return this;
-            }
 
             public IMenuItem SetVisible(bool visible)
             {
@@ -484,8 +458,6 @@ namespace Android.Views
             (view.Parent as ViewGroup)?.RemoveView(view);
             Content.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
         }
-
-        internal View FindViewById(int id) => DecorView.FindViewById(id);
     }
 
     /// <summary>
@@ -567,7 +539,7 @@ namespace Android.Views
         {
             var type = FindType(xml.Name.LocalName);
             var withAttributes = type.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
-            var view = (View)(withAttributes != null ? withAttributes.Invoke(new object[] { Context, new Attributes(xml) }) : Activator.CreateInstance(type, Context));
+            var view = (View)(withAttributes != null ? withAttributes.Invoke(new object[] { Context, new Attributes() }) : Activator.CreateInstance(type, Context));
             string Attribute(string name) => xml.Attribute(ResourceTable.Android + name)?.Value;
             if (Attribute("id") != null)
             {
@@ -642,14 +614,6 @@ namespace Android.Views
 
         private class Attributes : IAttributeSet
         {
-            private readonly XElement element;
-
-            public Attributes(XElement element)
-            {
-                this.element = element;
-            }
-
-            public string GetAttributeValue(string namespaceUri, string name) => element.Attribute(XName.Get(name, namespaceUri ?? string.Empty))?.Value;
         }
     }
 

@@ -151,7 +151,6 @@ namespace Android.Widget
 
         public sealed class BufferType : Java.Lang.Object
         {
-            public static BufferType Normal { get; } = new BufferType();
             public static BufferType Spannable { get; } = new BufferType();
         }
 
@@ -159,14 +158,7 @@ namespace Android.Widget
         {
             public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e)
             {
-                Handled = handled;
-                ActionId = actionId;
-                Event = e;
             }
-
-            public bool Handled { get; set; }
-            public ImeAction ActionId { get; }
-            public KeyEvent Event { get; }
         }
     }
 
@@ -176,16 +168,12 @@ namespace Android.Widget
         {
         }
 
-        public int SelectionStart { get; private set; }
-
         public void SetSelection(int index)
         {
             if (index < 0 || index > Text.Length)
             {
                 throw new IndexOutOfRangeException($"setSelection({index}) out of range for length {Text.Length}");
             }
-
-            SelectionStart = index;
         }
     }
 
@@ -257,10 +245,6 @@ namespace Android.Widget
 
         public new class LayoutParams : LinearLayout.LayoutParams
         {
-            public LayoutParams(int width, int height) : base(width, height)
-            {
-            }
-
             public LayoutParams(int width, int height, float weight) : base(width, height, weight)
             {
             }
@@ -289,9 +273,9 @@ namespace Android.Widget
         {
         }
 
-        public int ScrollY { get; private set; }
-
-        public void SmoothScrollTo(int x, int y) => ScrollY = y;
+        public void SmoothScrollTo(int x, int y)
+        {
+        }
     }
 
     /// <summary>Shows one child at a time; the others are gone.</summary>
@@ -337,8 +321,6 @@ namespace Android.Widget
     public interface IAdapter
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
-        long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
     }
 
@@ -348,8 +330,6 @@ namespace Android.Widget
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
     {
-        internal event Action Changed;
-
         public abstract int Count { get; }
 
         public abstract Java.Lang.Object GetItem(int position);
@@ -357,8 +337,6 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
 
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-
-        public virtual void NotifyDataSetChanged() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -370,7 +348,7 @@ namespace Android.Widget
 
     /// <summary>
     /// A view whose children come from an adapter. PerformItemClick(position) is a tap on row
-    /// (or footer) N: the row's own Click when it has one, else ItemClick.
+    /// (or footer) N: the row's own Click.
     /// </summary>
     public abstract class AdapterView : ViewGroup
     {
@@ -378,41 +356,16 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<ItemClickEventArgs> ItemClick;
-
-        public bool PerformItemClick(View view, int position, long id)
-        {
-            var itemClick = ItemClick;
-            itemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
-            return itemClick != null;
-        }
-
         public bool PerformItemClick(int position)
         {
             var view = GetChildAt(position);
-            return view != null && (view.PerformClick() || PerformItemClick(view, position, position));
-        }
-
-        public class ItemClickEventArgs : EventArgs
-        {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
-            {
-                Parent = parent;
-                View = view;
-                Position = position;
-                Id = id;
-            }
-
-            public AdapterView Parent { get; }
-            public View View { get; }
-            public int Position { get; }
-            public long Id { get; }
+            return view != null && view.PerformClick();
         }
     }
 
     /// <summary>
     /// Its children are the adapter's rows, then the footers, built on the UI thread's next
-    /// pass after the adapter is set or changes.
+    /// pass after the adapter is set.
     /// </summary>
     public class ListView : AdapterView
     {
@@ -429,17 +382,7 @@ namespace Android.Widget
             get => adapter;
             set
             {
-                if (adapter is BaseAdapter old)
-                {
-                    old.Changed -= RequestRows;
-                }
-
                 adapter = value;
-                if (adapter is BaseAdapter changed)
-                {
-                    changed.Changed += RequestRows;
-                }
-
                 RequestRows();
             }
         }

@@ -33,7 +33,6 @@ namespace Java.Lang
 
     public interface ICharSequence
     {
-        int Length();
     }
 
     public class Class : Object
@@ -121,7 +120,6 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1
+        DoNotTransfer = 0
     }
 }

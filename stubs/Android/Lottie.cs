@@ -15,12 +15,11 @@ namespace Airbnb.Lottie
         {
         }
 
-        /// <summary>The asset set by SetAnimation (stand-in only).</summary>
-        public string AnimationName { get; private set; }
-
         public float Progress { get; set; }
 
-        public void SetAnimation(string assetName) => AnimationName = assetName;
+        public void SetAnimation(string assetName)
+        {
+        }
 
         public void AddAnimatorListener(Animator.IAnimatorListener listener) => listeners.Add(listener);
 

@@ -4,7 +4,6 @@ namespace Org.Apache.Http
 {
     public interface IHttpResponse
     {
-        int StatusCode { get; }
     }
 }
 
@@ -35,7 +34,6 @@ namespace Org.Apache.Http.Impl.Client
     {
         private class Result : IHttpResponse
         {
-            public int StatusCode { get; set; }
         }
 
         /// <summary>
@@ -46,7 +44,7 @@ namespace Org.Apache.Http.Impl.Client
             using (var client = new HttpClient())
             using (var response = client.Send(new HttpRequestMessage(System.Net.Http.HttpMethod.Get, request.Uri)))
             {
-                return new Result { StatusCode = (int)response.StatusCode };
+                return new Result();
             }
         }
     }
