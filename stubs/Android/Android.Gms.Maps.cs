@@ -85,7 +85,7 @@ namespace Android.Gms.Maps
 
         public Marker AddMarker(MarkerOptions options)
         {
-            var marker = new Marker(this, "m" + markerCount++, options);
+            var marker = new Marker(this, "m" + markerCount++);
             markers.Add(marker);
             return marker;
         }
@@ -195,76 +195,43 @@ namespace Android.Gms.Maps.Model
         public float Zoom { get; }
     }
 
-    /// <summary>A drawable resource as a marker's image; ResourceId is stand-in only.</summary>
+    /// <summary>A drawable resource as a marker's image.</summary>
     public class BitmapDescriptor : Java.Lang.Object
     {
-        internal BitmapDescriptor(int resourceId)
-        {
-            ResourceId = resourceId;
-        }
-
-        public int ResourceId { get; }
     }
 
     public static class BitmapDescriptorFactory
     {
-        public static BitmapDescriptor FromResource(int resourceId) => new BitmapDescriptor(resourceId);
+        public static BitmapDescriptor FromResource(int resourceId) => new BitmapDescriptor();
     }
 
+    /// <summary>What a marker shows; the map draws nothing, so only the calls are taken.</summary>
     public class MarkerOptions : Java.Lang.Object
     {
-        internal LatLng Position { get; private set; }
-        internal string Title { get; private set; }
-        internal string Snippet { get; private set; }
-        internal BitmapDescriptor Icon { get; private set; }
+        public MarkerOptions SetPosition(LatLng position) => this;
 
-        public MarkerOptions SetPosition(LatLng position)
-        {
-            Position = position;
-            return this;
-        }
+        public MarkerOptions SetTitle(string title) => this;
 
-        public MarkerOptions SetTitle(string title)
-        {
-            Title = title;
-            return this;
-        }
+        public MarkerOptions SetSnippet(string snippet) => this;
 
-        public MarkerOptions SetSnippet(string snippet)
-        {
-            Snippet = snippet;
-            return this;
-        }
-
-        public MarkerOptions SetIcon(BitmapDescriptor icon)
-        {
-            Icon = icon;
-            return this;
-        }
+        public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
     }
 
-    /// <summary>A marker on the map; Icon is readable here (stand-in only).</summary>
     public class Marker : Java.Lang.Object
     {
         private readonly GoogleMap map;
 
-        internal Marker(GoogleMap map, string id, MarkerOptions options)
+        internal Marker(GoogleMap map, string id)
         {
             this.map = map;
             Id = id;
-            Position = options.Position;
-            Title = options.Title;
-            Snippet = options.Snippet;
-            Icon = options.Icon;
         }
 
         public string Id { get; }
-        public LatLng Position { get; }
-        public string Title { get; }
-        public string Snippet { get; }
-        public BitmapDescriptor Icon { get; private set; }
 
-        public void SetIcon(BitmapDescriptor icon) => Icon = icon;
+        public void SetIcon(BitmapDescriptor icon)
+        {
+        }
 
         public void Remove() => map.Remove(this);
     }
@@ -272,8 +239,6 @@ namespace Android.Gms.Maps.Model
     public class PolylineOptions : Java.Lang.Object
     {
         internal List<LatLng> Points { get; } = new List<LatLng>();
-        internal int Color { get; private set; }
-        internal float Width { get; private set; } = 10;
 
         public PolylineOptions Add(params LatLng[] points)
         {
@@ -281,17 +246,9 @@ namespace Android.Gms.Maps.Model
             return this;
         }
 
-        public PolylineOptions InvokeColor(int color)
-        {
-            Color = color;
-            return this;
-        }
+        public PolylineOptions InvokeColor(int color) => this;
 
-        public PolylineOptions InvokeWidth(float width)
-        {
-            Width = width;
-            return this;
-        }
+        public PolylineOptions InvokeWidth(float width) => this;
     }
 
     public class Polyline : Java.Lang.Object
@@ -302,13 +259,9 @@ namespace Android.Gms.Maps.Model
         {
             this.map = map;
             Points = options.Points.ToList();
-            Color = options.Color;
-            Width = options.Width;
         }
 
         public IList<LatLng> Points { get; }
-        public int Color { get; }
-        public float Width { get; }
 
         public void Remove() => map.Remove(this);
     }
