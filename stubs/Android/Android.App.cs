@@ -153,7 +153,6 @@ namespace Android.App
                 var cleared = intent.Flags.HasFlag(ActivityFlags.ClearTask) ? Activities.ToList() : new List<Activity>();
                 top?.PerformPause();
                 var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
-                activity.Intent = intent;
                 lock (activities)
                 {
                     activities.Add(activity);
@@ -293,8 +292,6 @@ namespace Android.App
             Window = new Window(this);
             Title = ResourceTable.Text(GetType().GetCustomAttribute<ActivityAttribute>()?.Label) ?? string.Empty;
         }
-
-        public Intent Intent { get; set; }
 
         public Window Window { get; }
 

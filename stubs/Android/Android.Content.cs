@@ -102,8 +102,6 @@ namespace Android.Content
 
         public Android.Net.Uri Data { get; set; }
 
-        public string Type { get; set; }
-
         /// <summary>The activity class this intent names, if any.</summary>
         public Type ComponentType { get; }
 
@@ -118,11 +116,7 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetType(string type)
-        {
-            Type = type;
-            return this;
-        }
+        public Intent SetType(string type) => this;
 
         public Intent PutExtra(string name, string value)
         {
@@ -302,7 +296,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
         public int VersionCode { get; internal set; }
     }
@@ -318,7 +311,6 @@ namespace Android.Content.PM
             int.TryParse(manifest.Attribute(ResourceTable.Android + "versionCode")?.Value, out var code);
             return new PackageInfo
             {
-                PackageName = manifest.Attribute("package")?.Value,
                 VersionName = manifest.Attribute(ResourceTable.Android + "versionName")?.Value,
                 VersionCode = code
             };

@@ -71,10 +71,7 @@ namespace Android.Graphics
     {
         public PorterDuffColorFilter(Color color, PorterDuff.Mode mode)
         {
-            Color = color;
         }
-
-        public Color Color { get; }
     }
 
     [Flags]
@@ -87,16 +84,12 @@ namespace Android.Graphics
 
     public class Typeface : Java.Lang.Object
     {
-        internal Typeface(string name, TypefaceStyle style = TypefaceStyle.Normal)
+        internal Typeface(TypefaceStyle style = TypefaceStyle.Normal)
         {
-            Name = name;
             Style = style;
         }
 
-        public static Typeface Default { get; } = new Typeface("default");
-
-        /// <summary>The font resource name (stand-in only).</summary>
-        public string Name { get; }
+        public static Typeface Default { get; } = new Typeface();
 
         public TypefaceStyle Style { get; }
 
@@ -110,13 +103,8 @@ namespace Android.Graphics
         public bool FakeBoldText { get; set; }
         public float TextSkewX { get; set; }
         public float TextSize { get; set; } = 14f;
-        public Typeface Typeface { get; private set; }
 
-        public Typeface SetTypeface(Typeface typeface)
-        {
-            Typeface = typeface;
-            return typeface;
-        }
+        public Typeface SetTypeface(Typeface typeface) => typeface;
     }
 
     public class Rect : Java.Lang.Object
@@ -142,8 +130,6 @@ namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
-        public ColorFilter ColorFilter { get; private set; }
-
         public Rect Bounds { get; set; } = new Rect();
 
         public virtual int IntrinsicWidth => 0;
@@ -152,12 +138,10 @@ namespace Android.Graphics.Drawables
 
         public void SetColorFilter(ColorFilter colorFilter)
         {
-            ColorFilter = colorFilter;
         }
 
         public void SetColorFilter(Color color, PorterDuff.Mode mode)
         {
-            ColorFilter = new PorterDuffColorFilter(color, mode);
         }
 
         public void SetBounds(int left, int top, int right, int bottom)
@@ -184,10 +168,7 @@ namespace Android.Graphics.Drawables
     {
         public ColorDrawable(Color color)
         {
-            Color = color;
         }
-
-        public Color Color { get; set; }
     }
 
     public enum ShapeType
@@ -205,9 +186,9 @@ namespace Android.Graphics.Drawables
         {
         }
 
-        public int Color { get; private set; }
-
-        public void SetColor(int argb) => Color = argb;
+        public void SetColor(int argb)
+        {
+        }
 
         public void SetShape(ShapeType shape)
         {

@@ -227,11 +227,11 @@ namespace Android.Support.V4.Content.Res
 {
     public static class ResourcesCompat
     {
-        /// <summary>A typeface named after the font resource (the default one for unknown ids).</summary>
+        /// <summary>A new typeface for a font resource (the default one for unknown ids).</summary>
         public static Typeface GetFont(Context context, int id)
         {
             var name = ResourceTable.GetName("Font", id);
-            return name == null ? Typeface.Default : new Typeface(name);
+            return name == null ? Typeface.Default : new Typeface();
         }
     }
 }
@@ -378,8 +378,6 @@ namespace Android.Support.V7.App
 
         public string Subtitle { get; set; }
 
-        public bool IsShowing { get; private set; } = true;
-
         public void SetHomeButtonEnabled(bool enabled)
         {
         }
@@ -396,7 +394,9 @@ namespace Android.Support.V7.App
         {
         }
 
-        public void Hide() => IsShowing = false;
+        public void Hide()
+        {
+        }
     }
 }
 

@@ -1,6 +1,5 @@
 // Stand-in for Android.Text, Android.Text.Method and Android.Text.Style of the Android host (Mono.Android): only the members the app calls.
 using System;
-using System.Collections.Generic;
 
 namespace Android.Text
 {
@@ -57,28 +56,10 @@ namespace Android.Text
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int before, int after)
-        {
-            Text = text;
-            Start = start;
-            BeforeCount = before;
-            AfterCount = after;
-        }
-
-        public IEnumerable<char> Text { get; }
-        public int Start { get; }
-        public int BeforeCount { get; }
-        public int AfterCount { get; }
     }
 
     public class AfterTextChangedEventArgs : EventArgs
     {
-        public AfterTextChangedEventArgs(IEditable editable)
-        {
-            Editable = editable;
-        }
-
-        public IEditable Editable { get; }
     }
 
     public class TextPaint : Android.Graphics.Paint
@@ -109,10 +90,7 @@ namespace Android.Text.Style
     {
         public TypefaceSpan(string family)
         {
-            Family = family;
         }
-
-        public string Family { get; }
 
         public override void UpdateDrawState(TextPaint ds)
         {
@@ -123,10 +101,7 @@ namespace Android.Text.Style
     {
         public ForegroundColorSpan(Android.Graphics.Color color)
         {
-            ForegroundColor = color;
         }
-
-        public int ForegroundColor { get; }
 
         public override void UpdateDrawState(TextPaint ds)
         {
@@ -137,10 +112,7 @@ namespace Android.Text.Style
     {
         public AbsoluteSizeSpan(int size)
         {
-            Size = size;
         }
-
-        public int Size { get; }
 
         public override void UpdateDrawState(TextPaint ds)
         {

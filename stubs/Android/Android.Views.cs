@@ -438,9 +438,9 @@ namespace Android.Views
 
         internal ViewGroup Content { get; }
 
-        public Drawable BackgroundDrawable { get; private set; }
-
-        public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
+        public void SetBackgroundDrawable(Drawable drawable)
+        {
+        }
 
         public void SetStatusBarColor(Color color)
         {
@@ -634,18 +634,14 @@ namespace Android.Views.Animations
 {
     public class Animation : Java.Lang.Object
     {
-        internal Animation(int resourceId)
+        internal Animation()
         {
-            ResourceId = resourceId;
         }
-
-        /// <summary>The anim resource it came from (stand-in only).</summary>
-        public int ResourceId { get; }
     }
 
     public static class AnimationUtils
     {
-        public static Animation LoadAnimation(Context context, int id) => new Animation(id);
+        public static Animation LoadAnimation(Context context, int id) => new Animation();
     }
 }
 

@@ -93,13 +93,13 @@ namespace Android.Widget
                 watcher.OnTextChanged(new SpannableString(text), 0, old.Length, value.Length);
             }
 
-            TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, value.Length));
+            TextChanged?.Invoke(this, new TextChangedEventArgs());
             foreach (var watcher in watchers.ToArray())
             {
                 watcher.AfterTextChanged(new SpannableStringBuilder(text));
             }
 
-            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new SpannableStringBuilder(text)));
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
         }
 
         public void SetText(Java.Lang.ICharSequence text, BufferType type) => Text = text?.ToString();
@@ -192,13 +192,13 @@ namespace Android.Widget
 
         public Drawable Drawable { get; private set; }
 
-        public ColorFilter ColorFilter { get; private set; }
-
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
 
         public void SetColorFilter(Color color) => SetColorFilter(color, PorterDuff.Mode.SrcAtop);
 
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
+        public void SetColorFilter(Color color, PorterDuff.Mode mode)
+        {
+        }
     }
 
     public class FrameLayout : ViewGroup
@@ -216,9 +216,9 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
 
-        public GravityFlags Gravity { get; private set; }
-
-        public void SetGravity(GravityFlags gravity) => Gravity = gravity;
+        public void SetGravity(GravityFlags gravity)
+        {
+        }
 
         protected internal override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
@@ -230,10 +230,7 @@ namespace Android.Widget
 
             public LayoutParams(int width, int height, float weight) : base(width, height)
             {
-                Weight = weight;
             }
-
-            public float Weight { get; set; }
         }
     }
 

@@ -37,14 +37,11 @@ namespace Java.Lang
 
     public class Class : Object
     {
-        private readonly Type type;
-
-        private Class(Type type)
+        private Class()
         {
-            this.type = type;
         }
 
-        public static Class FromType(Type type) => new Class(type);
+        public static Class FromType(Type type) => new Class();
 
         public Reflect.Field GetDeclaredField(string name) => new Reflect.Field(name);
     }

@@ -32,41 +32,28 @@ namespace Javax.Net.Ssl
 
     public class SSLSocket : Socket
     {
-        public string[] EnabledProtocols { get; private set; }
-
         public void SetEnabledProtocols(string[] protocols)
         {
-            EnabledProtocols = protocols;
         }
     }
 
     public class SSLContext : Java.Lang.Object
     {
-        private readonly string protocol;
-
-        private SSLContext(string protocol)
+        private SSLContext()
         {
-            this.protocol = protocol;
         }
 
-        public static SSLContext GetInstance(string protocol) => new SSLContext(protocol);
+        public static SSLContext GetInstance(string protocol) => new SSLContext();
 
         public void Init(IKeyManager[] km, ITrustManager[] tm, Java.Security.SecureRandom random)
         {
-            SocketFactory = new DefaultFactory(protocol);
+            SocketFactory = new DefaultFactory();
         }
 
         public SSLSocketFactory SocketFactory { get; private set; }
 
         private class DefaultFactory : SSLSocketFactory
         {
-            private readonly string protocol;
-
-            public DefaultFactory(string protocol)
-            {
-                this.protocol = protocol;
-            }
-
             public override string[] GetDefaultCipherSuites() => new string[0];
             public override string[] GetSupportedCipherSuites() => new string[0];
             public override Socket CreateSocket(Socket s, string host, int port, bool autoClose) => Open();
@@ -75,12 +62,7 @@ namespace Javax.Net.Ssl
             public override Socket CreateSocket(InetAddress host, int port) => Open();
             public override Socket CreateSocket(InetAddress address, int port, InetAddress localAddress, int localPort) => Open();
 
-            private Socket Open()
-            {
-                var socket = new SSLSocket();
-                socket.SetEnabledProtocols(new[] { protocol });
-                return socket;
-            }
+            private Socket Open() => new SSLSocket();
         }
     }
 }
