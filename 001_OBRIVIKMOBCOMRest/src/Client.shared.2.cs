@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using Polly;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http.Headers;
@@ -91,15 +92,15 @@ namespace OBRIVIK.MOB.COM.Rest
 
         /// <summary>
         /// Bools become "true"/"false" and DateTimes use DATE_FORMAT; anything else goes through
-        /// Convert.ToString with the current culture.
+        /// Convert.ToString with the invariant culture.
         /// </summary>
         public static string ToStringParameter(this object obj)
         {
-            return obj is bool ? Convert.ToString(obj).ToLower() : obj is DateTime ? ((DateTime)obj).ToString(DATE_FORMAT) : Convert.ToString(obj);
+            return obj is bool ? Convert.ToString(obj).ToLower() : obj is DateTime ? ((DateTime)obj).ToString(DATE_FORMAT, CultureInfo.InvariantCulture) : Convert.ToString(obj, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
-        /// Keys and values are joined unescaped. Returns "" when there are no parameters, otherwise
+        /// Values are URL-escaped. Returns "" when there are no parameters, otherwise
         /// a string starting with "?", e.g. "?a=1&amp;b=x".
         /// </summary>
         public static string GetParameterString(this RestRequest obj)
@@ -108,7 +109,7 @@ namespace OBRIVIK.MOB.COM.Rest
             var and = string.Empty;
             foreach (var par in obj.GetAttributes<RestParameterAttribute>())
             {
-                str = $"{str}{and}{par.Key}={par.Value}";
+                str = $"{str}{and}{par.Key}={Uri.EscapeDataString(par.Value)}";
                 and = "&";
             }
 
@@ -146,8 +147,7 @@ namespace OBRIVIK.MOB.COM.Rest
         {
             endpoint = endpoint.Replace(HTTP, string.Empty).Replace(HTTPS, string.Empty);
             var host = endpoint.Split('/')[0];
-            // Replace removes every occurrence of the host text, not just the leading one.
-            var uri = endpoint.Replace(host, string.Empty);
+            var uri = endpoint.Substring(host.Length);
             var str = $"{Environment.NewLine}{method} {uri}{Environment.NewLine}Host: {host}{Environment.NewLine}"; 
             if (method != HttpMethod.Get.ToString().ToUpper())
             {
@@ -162,8 +162,8 @@ namespace OBRIVIK.MOB.COM.Rest
             if (method != HttpMethod.Get.ToString().ToUpper())
             {
                 var stringbody = (body == null ? string.Empty : Encoding.UTF8.GetString(body));
-                // An empty or invalid JSON body would make JToken.Parse throw.
-                stringbody = contentType == ContentType.Json.ToContentTypeString() ? JToken.Parse(stringbody).ToString() : stringbody;
+                // An empty JSON body, which ToJson gives when no property is set, stays as it is.
+                stringbody = contentType == ContentType.Json.ToContentTypeString() && stringbody.Length > 0 ? JToken.Parse(stringbody).ToString() : stringbody;
                 str = $"{str}{Environment.NewLine}{stringbody}";
             }
             str = $"{str}{Environment.NewLine}";
@@ -185,7 +185,7 @@ namespace OBRIVIK.MOB.COM.Rest
 
         /// <summary>
         /// Form encoding for body properties. Properties with JsonIgnore or any BaseAttribute
-        /// (header or parameter) are skipped, and the key follows JsonProperty. Values are not
+        /// (header or parameter) are skipped, and the key follows JsonProperty. Values are
         /// URL-escaped.
         /// </summary>
         public static string ToQueryParameterString(this RestRequest obj)
@@ -202,7 +202,7 @@ namespace OBRIVIK.MOB.COM.Rest
                     {
                         var jsonPropertyAttribute = propertyInfo.GetCustomAttribute<JsonPropertyAttribute>();
                         var key = jsonPropertyAttribute == null ? propertyInfo.Name : jsonPropertyAttribute.PropertyName;
-                        str = $"{str}{and}{key}={value.ToStringParameter()}";
+                        str = $"{str}{and}{key}={Uri.EscapeDataString(value.ToStringParameter())}";
                         and = "&";
                     }
                 }
@@ -214,7 +214,7 @@ namespace OBRIVIK.MOB.COM.Rest
         /// <summary>
         /// Precedence: Bytes, then Body, then serializing the properties as JSON or form, depending
         /// on ContentType. When both Bytes and Body are null and the type is neither JSON nor form,
-        /// GetBytes(null) throws.
+        /// the body is empty.
         /// </summary>
         public static byte[] GetBodyOrDefault(this RestRequest restRequest)
         {
@@ -231,7 +231,7 @@ namespace OBRIVIK.MOB.COM.Rest
                 }
                 else if (restRequest.Bytes == null)
                 {
-                    body = Encoding.UTF8.GetBytes(restRequest.Body);
+                    body = Encoding.UTF8.GetBytes(restRequest.Body ?? string.Empty);
                 }
                 else
                 {
@@ -280,9 +280,8 @@ namespace OBRIVIK.MOB.COM.Rest
         }
 
         /// <summary>
-        /// Nullable&lt;T&gt;, strings, enums and value types like int all need care here:
-        /// Convert.GetTypeCode on a Type object always yields Object, so only primitives, decimal
-        /// and DateTime are rejected. Enums and other structs pass.
+        /// Reference types and Nullable&lt;T&gt; pass; every other value type, enums and structs
+        /// included, is rejected.
         /// </summary>
         public static bool IsNullable(this System.Reflection.PropertyInfo property)
         {
@@ -290,7 +289,7 @@ namespace OBRIVIK.MOB.COM.Rest
 
             return !type.IsPrimitive &&
             !new[] { typeof(decimal), typeof(DateTime) }.Contains(type) &&
-            Convert.GetTypeCode(type) == TypeCode.Object;
+            (!type.IsValueType || Nullable.GetUnderlyingType(type) != null);
         }
 
         public static string ToContentTypeString(this ContentType contentType)

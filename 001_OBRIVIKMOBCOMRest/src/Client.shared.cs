@@ -19,9 +19,9 @@ namespace OBRIVIK.MOB.COM.Rest
         public async Task<RestResponse> ExecuteCall(string method, string endpoint, byte[] body, string contentType, Dictionary<string, string> headers, CancellationTokenSource cts)
         {
             var tcs = new TaskCompletionSource<RestResponse>();
-            // Register calls SetCanceled, not TrySetCanceled, so this throws if the token fires
-            // after the call has already finished.
-            cts.Token.Register(tcs.SetCanceled);
+            // TrySetCanceled, so a token that fires after the call has finished changes nothing;
+            // the registration ends with the call.
+            using var registration = cts.Token.Register(() => tcs.TrySetCanceled());
             HttpCall.Execute(tcs, method, endpoint, body, contentType, headers, TimeoutConnection ?? 10000);
             return await tcs.Task;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -19,6 +20,8 @@ namespace OBRIVIK.MOB.PRO.Tests
         {
             [RestHeader("X-Token")] public string Token { get; set; }
             [RestParameter("page")] public int? Page { get; set; }
+            [RestParameter("q")] public string Query { get; set; }
+            [RestParameter("amount")] public decimal? Amount { get; set; }
             [JsonProperty("name")] public string Name { get; set; }
         }
 
@@ -131,6 +134,44 @@ namespace OBRIVIK.MOB.PRO.Tests
             var seen = Assert.Single(server.Seen);
             Assert.Equal("application/x-www-form-urlencoded", seen.Type);
             Assert.Equal("name=card", seen.Body);
+        }
+
+        [Fact]
+        public async Task ParameterAndFormValuesAreEscapedAndInvariant()
+        {
+            using var server = new Listener(200, "done", "text/plain");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                await RestClient.Instance.Post(server.Url, new EchoRequest { Query = "a&b=c #d", Amount = 1.5m, Name = "x&y=z", ContentType = ContentType.FormUrlEncoded }, new CancellationTokenSource());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            var seen = Assert.Single(server.Seen);
+            Assert.Equal("/?q=a%26b%3Dc%20%23d&amount=1.5", seen.Url);
+            Assert.Equal("name=x%26y%3Dz", seen.Body);
+        }
+
+        [Fact]
+        public async Task CallsWithoutABodyKeepTheirMethodAnUntypedAnswerSucceedsAndALateCancelIsIgnored()
+        {
+            using var server = new Listener(200, string.Empty, null);
+            var cts = new CancellationTokenSource();
+
+            var plain = await RestClient.Instance.Delete(server.Url, null, cts);
+            var typed = await RestClient.Instance.Delete(server.Url, new RestRequest { ContentType = ContentType.PlainText }, cts);
+            var empty = await RestClient.Instance.Post(server.Url, new RestRequest(), cts);
+            cts.Cancel();
+
+            Assert.True(plain.Success);
+            Assert.Equal(ContentType.OctetStream, plain.ContentType);
+            Assert.True(typed.Success);
+            Assert.True(empty.Success);
+            Assert.Equal(new[] { "DELETE", "DELETE", "POST" }, server.Seen.Select(s => s.Method));
         }
 
         [Fact]

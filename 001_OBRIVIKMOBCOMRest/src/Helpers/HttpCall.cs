@@ -75,11 +75,10 @@ namespace OBRIVIK.MOB.COM.Rest.Helpers
                 builder.Url(this.endpoint);
                 builder.Headers(Headers.Of(this.headers));
 
-                // A null body falls back to GET whatever the method. A DELETE without a body is
-                // therefore sent as GET.
-                if (body !=  null)
+                // Only a GET goes without a body; any other method without one sends an empty body.
+                if (body !=  null || this.method != "GET")
                 {
-                    builder.Method(this.method, RequestBody.Create(MediaType.Parse(this.contentType), body));
+                    builder.Method(this.method, RequestBody.Create(MediaType.Parse(this.contentType), body ?? new byte[0]));
                 }
                 else
                 {
@@ -91,10 +90,9 @@ namespace OBRIVIK.MOB.COM.Rest.Helpers
 
                 // Get Response Body
                 var responseBodyMediaType = response.Body().ContentType();
-                // Drops charset parameters. A response without a Content-Type makes
-                // responseBodyMediaType null and throws here, as does a type that ToContentType
-                // does not list.
-                var responseBodyContentType = $"{responseBodyMediaType.Type()}/{responseBodyMediaType.Subtype()}";
+                // Drops charset parameters. A response without a Content-Type is taken as
+                // application/octet-stream; a type that ToContentType does not list throws below.
+                var responseBodyContentType = responseBodyMediaType == null ? "application/octet-stream" : $"{responseBodyMediaType.Type()}/{responseBodyMediaType.Subtype()}";
 
                 // Rest Response
                 var bytes = response.Body().Bytes();
