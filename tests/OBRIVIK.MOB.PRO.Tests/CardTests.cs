@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Newtonsoft.Json;
 using OBRIVIK.MOB.PRO.Shared;
+using OBRIVIK.MOB.PRO.Shared.Helpers;
 using OBRIVIK.MOB.PRO.Shared.Models.Objects;
 using OBRIVIK.MOB.PRO.Shared.Models.Enums;
 using OBRIVIK.MOB.PRO.Stubs;
@@ -191,6 +192,19 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("-- dialog", screen);
             Assert.Contains("administrador", screen);
             Assert.DoesNotContain("blockCardButton", screen);
+        }
+
+        [Fact]
+        public void ACancelledCardShownCompleteKeepsTheDetailWithItsBalance()
+        {
+            LogIn();
+            ThemingHelper.CurrentTheme.Settings.CompleteCancelledCard = true;
+            var screen = Do("item accountListView 0", "type vehicleIdentifier ECO-05", "tap seeResultsButtonsText");
+
+            Assert.Contains("cardStatusTextView TextView \"Cancelada\"", screen);
+            Assert.Contains("balanceCentsTextView TextView \"0.00 \"", screen);
+            Assert.Contains("switchImageView", screen);
+            Assert.DoesNotContain("descriptionCardTextView", screen);
         }
 
         [Fact]

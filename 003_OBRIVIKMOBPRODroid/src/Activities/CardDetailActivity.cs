@@ -439,8 +439,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         /// <summary>
         /// An empty status leaves the view as it is. Otherwise every text is first set to white and
         /// the flipper shows the other-status child; the status-specific setup then overrides this.
-        /// Active cards go back to the state asked for (e.g. the assign panel), blocked cards to the
-        /// detail child.
+        /// Active cards go back to the state asked for (e.g. the assign panel), blocked cards and
+        /// completely shown cancelled cards to the detail child.
         /// </summary>
         private void PrepareViewByStatus(string cardStatus)
         {
@@ -520,6 +520,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 FindViewById<TextView>(Resource.Id.cardStatusTextView).SetTextColor(ThemingHelper.CurrentTheme.Colors.Complementary.ToColor());
                 FindViewById<TextView>(Resource.Id.cardStatusTextView).Text = AppResources.CardDetailStatusCancelled;
                 FindViewById<TextView>(Resource.Id.statusCardTextView).Text = string.Empty;
+                UpdateViewByState(STATE_DETAIL);
             }
             else
             {
