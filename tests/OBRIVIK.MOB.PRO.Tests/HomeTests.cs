@@ -1,7 +1,9 @@
 using System.Linq;
+using Android.App;
 using OBRIVIK.MOB.PRO.Shared;
 using OBRIVIK.MOB.PRO.Shared.Models.Enums;
 using OBRIVIK.MOB.PRO.Shared.Services;
+using OBRIVIK.MOB.PRO.Shared.ViewModels;
 using Xunit;
 
 namespace OBRIVIK.MOB.PRO.Tests
@@ -221,6 +223,26 @@ namespace OBRIVIK.MOB.PRO.Tests
             }
 
             Assert.DoesNotContain("-- dialog", Do("item accountListView 0", "back"));
+        }
+
+        [Fact]
+        public void ProgressHiddenWhileItsScreenClosesShowsAgainOnTheNext()
+        {
+            LogIn();
+            Do("item accountListView 0");
+            var hud = App.Instance.ServiceLocator.Get<IHudService>();
+            Host.Run(() =>
+            {
+                hud.ShowProgressAsync();
+                App.Instance.NavigationService.PopAsync<HomeViewModel>();
+                hud.HideProgressAsync();
+            });
+
+            Host.Run(() => hud.ShowProgressAsync());
+
+            var screen = Device.Screen();
+            Assert.StartsWith("== HomeActivity", screen);
+            Assert.Contains("lav_ProgressIndicator", screen);
         }
 
         [Fact]

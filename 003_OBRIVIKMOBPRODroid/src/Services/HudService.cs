@@ -178,17 +178,15 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
         public async Task HideProgressAsync()
         {
-            // Skips dismissal when the activity is finishing or the dialog is not showing. In
-            // those cases progressDialog stays set, and the next ShowProgressAsync will not create
-            // a new one.
+            // Skips dismissal when the activity is finishing or the dialog is not showing. The
+            // field is cleared in every case, so the next ShowProgressAsync builds a fresh dialog.
             if (progressDialog != null && progressDialog.IsShowing && !TicketPro.CurrentActivity.IsFinishing)
             {
                 try
                 {
                     var tcs = new TaskCompletionSource<bool>();
 
-                    // The await completes only after the dialog has been dismissed. The field is
-                    // cleared afterwards, so a new ShowProgressAsync can build a fresh dialog.
+                    // The await completes only after the dialog has been dismissed.
                     progressDialog.DismissEvent += (s, e) =>
                     {
                         tcs.SetResult(false);
@@ -197,14 +195,14 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
                     progressDialog.Dismiss();
 
                     await tcs.Task.ConfigureAwait(true);
-
-                    progressDialog = null;
                 }
                 catch
                 {
                     //ignore
                 }
             }
+
+            progressDialog = null;
         }
 
         public async Task ShowSuccessAsync(string message)
@@ -456,7 +454,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
         public void Dispose()
         {
-            progressDialog.Dispose();
+            progressDialog?.Dispose();
         }
     }
 }
