@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Android.App;
 using OBRIVIK.MOB.PRO.Shared;
 using OBRIVIK.MOB.PRO.Shared.Models.Enums;
@@ -223,6 +224,18 @@ namespace OBRIVIK.MOB.PRO.Tests
             }
 
             Assert.DoesNotContain("-- dialog", Do("item accountListView 0", "back"));
+        }
+
+        [Fact]
+        public void SendingFromTheRateDialogEndsItsTask()
+        {
+            LogIn();
+            Task rating = null;
+            Host.Run(() => rating = App.Instance.ServiceLocator.Get<IHudService>().ShowRatingDialogAsync());
+
+            Do("item ll_Stars 0", "tap btnAccept");
+
+            Assert.True(rating.IsCompleted);
         }
 
         [Fact]

@@ -263,8 +263,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         }
 
         /// <summary>
-        /// Only the ignore button completes the returned task. Sending dismisses the dialog and
-        /// hands off to the view model without setting the result.
+        /// Either button completes the returned task. Sending dismisses the dialog and hands off
+        /// to the view model first.
         /// </summary>
         public async Task ShowRatingDialogAsync()
         {
@@ -317,6 +317,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
                 dialog.Dismiss();
 
                 vm.OnSendButtonClicked(true);
+
+                tcs.SetResult(true);
             };
             //Configure ignore button
             dialog.FindViewById<Button>(Resource.Id.btnCancel).Theming(ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor(), true, BUTTON_HEIGHT, 16, new Color());
