@@ -104,10 +104,10 @@ namespace OBRIVIK.MOB.PRO.Droid
         private static void OnEyeTouched(View v, MotionEvent e)
         {
             // The tap counts only when it is released inside the end drawable's width, measured
-            // back from the view's right edge. RawX is in screen coordinates, while Right is
-            // relative to the parent.
+            // back from the view's right edge; GetX and Width are both in the view's own
+            // coordinates.
             if (v is EditText editText && e.Action == MotionEventActions.Up &&
-                (e.RawX >= editText.Right - editText.GetCompoundDrawables()[2].Bounds.Width()))
+                (e.GetX() >= editText.Width - editText.GetCompoundDrawables()[2].Bounds.Width()))
             {
                 // The mode is toggled first, and the icon and tint below are chosen from the new
                 // state, the same way as at setup.
@@ -176,7 +176,7 @@ namespace OBRIVIK.MOB.PRO.Droid
                 return;
 
             if (e.Action == MotionEventActions.Up &&
-                e.RawX >= editText.Right - editText.GetCompoundDrawables()[2].Bounds.Width() && !string.IsNullOrEmpty(editText.Text))
+                e.GetX() >= editText.Width - editText.GetCompoundDrawables()[2].Bounds.Width() && !string.IsNullOrEmpty(editText.Text))
             {
                 editText.Text = string.Empty;
             }

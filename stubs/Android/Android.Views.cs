@@ -62,7 +62,6 @@ namespace Android.Views
         private float y;
 
         public MotionEventActions Action { get; private set; }
-        public float RawX { get; private set; }
 
         public float GetX() => x;
 
@@ -112,7 +111,7 @@ namespace Android.Views
 
         public IViewParent Parent { get; internal set; }
 
-        public int Right { get; }
+        public int Width { get; }
 
         public int Bottom { get; }
 
