@@ -333,7 +333,6 @@ namespace OBRIVIK.MOB.PRO.Droid
                     int selectHandleResource = fSelectHandle.GetInt(editText);
                     var selectHandle = editText.Context.GetDrawable(selectHandleResource);
                     selectHandle.SetColorFilter(new PorterDuffColorFilter(color, PorterDuff.Mode.SrcIn));
-                    var selectHandleDrawables = new Drawable[] { selectHandle, selectHandle };
 
                     // On API 28 the editor has a single mDrawableForCursor. Older versions use the
                     // mCursorDrawable array.
@@ -345,7 +344,7 @@ namespace OBRIVIK.MOB.PRO.Droid
 
                         Field fCursorDrawableColor = editor.Class.GetDeclaredField("mDrawableForCursor");
                         fCursorDrawableColor.Accessible = true;
-                        fCursorDrawableColor.Set(editor, cursorDrawables);
+                        fCursorDrawableColor.Set(editor, cursorDrawable);
                     }
                     else
                     {
@@ -355,7 +354,7 @@ namespace OBRIVIK.MOB.PRO.Droid
 
                         Field fSelectHandleCenter = editor.Class.GetDeclaredField("mSelectHandleCenter");
                         fSelectHandleCenter.Accessible = true;
-                        fSelectHandleCenter.Set(editor, selectHandleDrawables);
+                        fSelectHandleCenter.Set(editor, selectHandle);
                     }
                 }
             }
