@@ -54,7 +54,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
             result.FindViewById<TextView>(Droid.Resource.Id.CardName).Text = GetNameByCardStatus(cardList[position]);
             result.FindViewById<TextView>(Droid.Resource.Id.CardBalance).Text = GetBalanceByCardStatus(cardList[position]);
             result.FindViewById<TextView>(Droid.Resource.Id.CardNumberAndPlate).Text =
-                string.Format(AppResources.CardListNumberAndPlateFormat, cardList[position].Number, cardList[position].Plate, StringComparison.InvariantCulture);
+                string.Format(System.Globalization.CultureInfo.InvariantCulture, AppResources.CardListNumberAndPlateFormat, cardList[position].Number, cardList[position].Plate);
             result.FindViewById<ImageView>(Droid.Resource.Id.CancelIcon).Visibility = cardList[position].Status == CardStatus.Cancelled ? ViewStates.Visible : ViewStates.Gone;
 
             result.SetBackgroundColor(GetBackgroundByCardStatus(cardList[position]));
