@@ -74,28 +74,13 @@ namespace Android.Graphics
         }
     }
 
-    [Flags]
-    public enum TypefaceStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2
-    }
-
     public class Typeface : Java.Lang.Object
     {
-        internal Typeface(TypefaceStyle style = TypefaceStyle.Normal)
+        internal Typeface()
         {
-            Style = style;
         }
 
         public static Typeface Default { get; } = new Typeface();
-
-        public TypefaceStyle Style { get; }
-
-        public bool IsBold => Style.HasFlag(TypefaceStyle.Bold);
-
-        public bool IsItalic => Style.HasFlag(TypefaceStyle.Italic);
     }
 
     public class Paint : Java.Lang.Object

@@ -5,7 +5,7 @@ using Android.Text.Style;
 namespace OBRIVIK.MOB.PRO.Droid.Helpers
 {
     /// <summary>
-    /// Applies a given Typeface to a span, faking bold and italic from the typeface's style flags.
+    /// Applies a given Typeface to a span; the typeface draws its own bold and italic, so none is faked.
     /// </summary>
     public class CustomTypefaceSpan : TypefaceSpan
     {
@@ -23,9 +23,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
 
         private static void ApplyCustomTypeFace(Paint paint, Typeface tf)
         {
-            paint.FakeBoldText = tf.IsBold;
-            // A skew of -0.25 leans the text right to imitate italic when no italic face is drawn.
-            paint.TextSkewX = tf.IsItalic ? -0.25f : 0f;
+            paint.FakeBoldText = false;
+            paint.TextSkewX = 0f;
             paint.SetTypeface(tf);
         }
     }
