@@ -132,7 +132,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
             ViewModel.View = this;
             // Kept in a static field so Cancel can reach the current view model without an
-            // activity instance; it holds the last created screen's view model until replaced.
+            // activity instance; it holds the last created screen's view model until that screen
+            // is destroyed.
             vm = ViewModel;
 
 
@@ -390,6 +391,13 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         {
             if (vm is not null)
                 vm.Cancel();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (vm == ViewModel)
+                vm = null;
         }
         #endregion
 
