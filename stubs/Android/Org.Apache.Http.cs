@@ -36,6 +36,16 @@ namespace Org.Apache.Http.Impl.Client
         {
         }
 
+        private class Manager : Org.Apache.Http.Conn.IClientConnectionManager
+        {
+            public void Shutdown()
+            {
+            }
+        }
+
+        /// <summary>Each request's connection is closed once it is answered, so shutting down has nothing left to close.</summary>
+        public Org.Apache.Http.Conn.IClientConnectionManager ConnectionManager { get; } = new Manager();
+
         /// <summary>
         /// Throws when the address cannot be reached, as the real client does.
         /// </summary>
@@ -47,6 +57,14 @@ namespace Org.Apache.Http.Impl.Client
                 return new Result();
             }
         }
+    }
+}
+
+namespace Org.Apache.Http.Conn
+{
+    public interface IClientConnectionManager
+    {
+        void Shutdown();
     }
 }
 

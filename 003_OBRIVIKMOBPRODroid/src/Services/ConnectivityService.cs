@@ -31,8 +31,10 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
                 try
                 {
                     // Any response counts as online, whatever its status code; only an exception
-                    // leaves connected false.
-                    new DefaultHttpClient().Execute(new HttpGet(URL_TO_CHECK));
+                    // leaves connected false. The client's connections are closed once answered.
+                    var client = new DefaultHttpClient();
+                    client.Execute(new HttpGet(URL_TO_CHECK));
+                    client.ConnectionManager.Shutdown();
                     connected = true;
                 }
                 catch
