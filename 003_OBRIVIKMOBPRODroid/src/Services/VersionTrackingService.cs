@@ -32,8 +32,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
             await HudService.ShowProgressAsync();
             try
             {
-                // The handler is passed as not owned, so disposing the client leaves it open.
-                using (HttpClient client = new HttpClient(new HttpClientHandler(), false))
+                // The handler is passed as owned, so disposing the client disposes it too.
+                using (HttpClient client = new HttpClient(new HttpClientHandler(), true))
                 {
                     HttpResponseMessage response = null;
                     response = await client.GetAsync(new Uri(VersionURL));
