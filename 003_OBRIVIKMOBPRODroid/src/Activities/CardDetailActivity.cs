@@ -588,8 +588,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             };
             FindViewById<ImageView>(Resource.Id.transactionsImageView).BackgroundTintList = new Android.Content.Res.ColorStateList(states, colors);
 
-            // After a tap the icon is disabled for 300 ms so quick repeated taps do not fire the
-            // action several times.
+            // After a tap the icon is darkened and disabled for 300 ms so quick repeated taps do
+            // not fire the action several times, then shown as before.
             async void MoveToscale(object s, EventArgs e)
             {
                 ViewModel.OnTransactionClickedAction();
@@ -598,6 +598,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 FindViewById<ImageView>(Resource.Id.transactionsImageView).Enabled = false;
                 await Task.Delay(300).ConfigureAwait(true);
                 FindViewById<ImageView>(Resource.Id.transactionsImageView).Enabled = true;
+                FindViewById<ImageView>(Resource.Id.transactionsImageView).SetImageDrawable(AndroidExtensions.GetDrawableWithTint(transactionsIcon, ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor()));
             }
 
             FindViewById<TextView>(Resource.Id.transactionsTextView).Click += MoveToscale;
