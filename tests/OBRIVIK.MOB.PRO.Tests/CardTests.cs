@@ -183,6 +183,22 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("cardStatusTextView TextView \"Disponible\"", screen);
         }
 
+        /// <summary>
+        /// The card changed on the server after it was opened, so the server refuses.
+        /// </summary>
+        [Theory]
+        [InlineData(CardStatus.Cancelled, "tap switchImageView|tap spinnerContent|item spinnerListContent 1|tap blockCardButton", "correctamente")]
+        [InlineData(CardStatus.Blocked, "tap assignCardButton|type assignBalanceEditText 25050|tap assignButton|tap btnAccept", "SuccessButton")]
+        public void WhatTheServerRefusesIsNotShownAsDone(CardStatus status, string commands, string done)
+        {
+            Identifier("ECO-01");
+            Card("ECO-01").StatusIdentifier = (int)status;
+            var screen = Do(commands.Split('|'));
+
+            Assert.DoesNotContain(done, screen);
+            Assert.Contains("balanceCentsTextView TextView \"1,500.00 \"", screen);
+        }
+
         [Fact]
         public void MasterLockCannotBeUndone()
         {

@@ -101,9 +101,8 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
                 var jsonEncrypted = "\"" + CryptoService.Encrypt(request.ToJson()) + "\"";
                 var response = await RestClient.Instance.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);
                 Helpers.Logger.RequestResponseLog(response, true);
-                // The result is true once the post returns, whatever response.Success holds; the
-                // reply body is not decrypted.
-                return true;
+                // The result follows response.Success; the reply body is not decrypted.
+                return response.Success;
             }, showProgress);
         }
 
@@ -117,7 +116,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
                 var jsonEncrypted = "\"" + CryptoService.Encrypt(request.ToJson()) + "\"";
                 var response = await RestClient.Instance.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);
                 Helpers.Logger.RequestResponseLog(response, true);
-                // Unlike the lock call, the result follows response.Success.
+                // Like the lock call, the result follows response.Success.
                 return response.Success;
             }, showProgress);
         }

@@ -433,7 +433,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             {
                 this.ShowNoInternetInfo();
             }
-            else if (lockAttempt.Status == AttemptResult.Good)
+            else if (lockAttempt.Status == AttemptResult.Good && lockAttempt.Result)
             {
                 this.TrackEvent(this.EVENT_LOCK_CARD_CONFIRM);
 
@@ -520,7 +520,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 }
 
                 // Manejo de operadas para el ammount descontado de manera local, ya que no se recibe la respuesta exacta del WS.
-                if (resDispersion.Status == AttemptResult.Good)
+                if (resDispersion.Status == AttemptResult.Good && resDispersion.Result)
                 {
                     if (this.CardSelected.DistributionValueTypeIdentifier == DISTRIBUTION_TYPE_NON_ACCUMULATIVE)
                     {
