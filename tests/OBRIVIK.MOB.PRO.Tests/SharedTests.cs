@@ -1,11 +1,16 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using OBRIVIK.MOB.PRO.Shared;
 using OBRIVIK.MOB.PRO.Shared.Services;
+using OBRIVIK.MOB.PRO.Shared.ViewModels;
 using Xunit;
 
 namespace OBRIVIK.MOB.PRO.Tests
 {
     /// <summary>
-    /// Rules of 004 alone: the AES envelope. Crypter reads its keys
+    /// Rules of 004 alone: the AES envelope and the no-internet notice. Both read their services
     /// through App.Instance, so these run in the "App" collection.
     /// </summary>
     [Collection("App")]
@@ -14,6 +19,41 @@ namespace OBRIVIK.MOB.PRO.Tests
         private const string PLAIN = "{\"Sucess\":true}";
 
         private const string CIPHER = "mFFkf0D4akMkHErqzfeYRw==";
+
+        /// <summary>
+        /// A HUD whose notices count their hiding; only ShowInfo is called.
+        /// </summary>
+        public class Hud : DispatchProxy
+        {
+            public int Hidden;
+
+            protected override object Invoke(MethodInfo method, object[] args) => (Action)(() => Interlocked.Increment(ref Hidden));
+        }
+
+        class Online : IConnectivityService
+        {
+            public Task<bool> IsConnected() => Task.FromResult(true);
+
+            public string GetIpAddress(bool v4 = true) => string.Empty;
+        }
+
+        [Fact]
+        public async Task EveryNoInternetNoticeIsHiddenWhenTheConnectionReturns()
+        {
+            var hud = DispatchProxy.Create<IHudService, Hud>();
+            var locator = new ServiceLocator();
+            locator.Register<IHudService>(hud);
+            locator.Register<IConnectivityService>(new Online());
+            App.Instance.ServiceLocator = locator;
+            var viewModel = new BaseViewModel();
+
+            viewModel.ShowNoInternetInfo();
+            await Task.Delay(500);
+            viewModel.ShowNoInternetInfo();
+            await Task.Delay(4000);
+
+            Assert.Equal(2, ((Hud)(object)hud).Hidden);
+        }
 
         [Fact]
         public void CrypterMatchesVectorAndRoundTrips()

@@ -117,12 +117,11 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             Action hideInfo = App.Instance.ServiceLocator.Get<IHudService>().ShowInfo(AppResources.NoInternetInfo);
             Task.Run(async () =>
             {
-                // The field stays null during the first wait, so nothing can hide the notice in
-                // that time. With DELAY_LONG 2000 and DELAY 1000, the first connectivity check
-                // runs at about 3000 ms.
-                this.hideNoInternetInfo = null;
+                // The notice joins the field only after the first wait, so nothing can hide it in
+                // that time; a loop still running hides it too. With DELAY_LONG 2000 and DELAY
+                // 1000, the first connectivity check runs at about 3000 ms.
                 await Task.Delay(DELAY_LONG);
-                this.hideNoInternetInfo = hideInfo;
+                this.hideNoInternetInfo += hideInfo;
                 // This polls once per second with no upper limit for as long as the device stays
                 // offline. It runs on a thread-pool thread, so the hide action is invoked off the
                 // calling thread.
