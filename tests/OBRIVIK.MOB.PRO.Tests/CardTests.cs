@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Android.App;
 using Newtonsoft.Json;
+using OBRIVIK.MOB.PRO.Droid.Activities;
 using OBRIVIK.MOB.PRO.Shared;
 using OBRIVIK.MOB.PRO.Shared.Helpers;
 using OBRIVIK.MOB.PRO.Shared.Models.Objects;
@@ -45,6 +47,19 @@ namespace OBRIVIK.MOB.PRO.Tests
                 (card.IdentifierNumber, card.CardNumber, card.VehicleTag, card.AvailableBalance) = (identifier, number, plate, balance);
                 Server.State.Cards.Add(card);
             }
+        }
+
+        /// <summary>
+        /// 251 more, so the list takes a second page.
+        /// </summary>
+        void AddSecondPage() => AddCards(Enumerable.Range(0, 251).Select(i => ($"P-{i:000}", $"50621199{i:00000000}", $"PL-{i:000}", 1.0)).ToArray());
+
+        /// <summary>
+        /// A card the server fails on whenever it is sent.
+        /// </summary>
+        class Unsendable : CardDTO
+        {
+            public string Fault => throw new InvalidOperationException("not sent");
         }
 
         /// <summary>
@@ -146,12 +161,41 @@ namespace OBRIVIK.MOB.PRO.Tests
         [Fact]
         public void AFilterAfterAnOrderingLoadsEveryPage()
         {
-            AddCards(Enumerable.Range(0, 251).Select(i => ($"P-{i:000}", $"50621199{i:00000000}", $"PL-{i:000}", 1.0)).ToArray());
+            AddSecondPage();
             List(0);
 
             var screen = Do("tap cardListResultOrderBy", "item optionList 1", "tap buttonText", "menu ihm_filter", "type plateNumber PL-", "tap filterButtonText");
 
             Assert.Contains("\"251 resultados\"", screen);
+            Assert.StartsWith("== CardDetailActivity", Do("item cardListViewList 0"));
+        }
+
+        [Fact]
+        public void TwoLoadsAtOnceListEachCardOnceAndEndLoading()
+        {
+            AddSecondPage();
+            var counter = List(0).Split('\n').First(l => l.Contains("resultados"));
+            var list = ((CardListActivity)Host.CurrentActivity).ViewModel;
+
+            Host.Act(() =>
+            {
+                list.OnRefreshCardList();
+                list.OnRefreshCardList();
+            });
+
+            Assert.Contains(counter, Device.Screen());
+            Assert.StartsWith("== CardDetailActivity", Do("item cardListViewList 0"));
+        }
+
+        [Fact]
+        public void APageThatKeepsFailingIsToldAndTheCardsHeldStayUsable()
+        {
+            AddSecondPage();
+            Server.State.Cards.Add(JsonConvert.DeserializeObject<Unsendable>(JsonConvert.SerializeObject(Card("P-250"))));
+            List(0);
+
+            Assert.Contains("Ocurrió un error", Until("Ocurrió un error"));
+            Do("tap btnAccept");
             Assert.StartsWith("== CardDetailActivity", Do("item cardListViewList 0"));
         }
 

@@ -320,10 +320,12 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                                                   this.CardList.Count * 100 / response.Paging.TotalRecords,
                                                   response.Paging.TotalRecords);
                 this.progressInfoClose = App.Instance.ServiceLocator.Get<IHudService>().ShowInfo(percentage);
-                // Pages are fetched one after another, each appended to CardList in order.
+                // Pages are fetched one after another, each appended to CardList in order, until a
+                // newer load replaces CardList.
+                var cardList = this.CardList;
                 for (int page = 1; page <= pages; page++)
                 {
-                    await InternalGetListAsync(request.Paging.PageRecords, page);
+                    await InternalGetListAsync(cardList, request.Paging.PageRecords, page);
                 }
                 this.progressInfoClose?.Invoke();
             }
@@ -331,13 +333,13 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
 
         /// <summary>
         /// Each page is tried with attempt values 1 to 6, so at most six calls. After the last
-        /// failure the exception is swallowed and that page's cards stay out of the list.
+        /// failure later pages are not asked for, the cards held are shown and the user is told.
         /// </summary>
-        private async Task InternalGetListAsync(int perPage, int page, int attempt = 1)
+        private async Task InternalGetListAsync(IList<Card> cardList, int perPage, int page, int attempt = 1)
         {
             try
             {
-                if (cancel)
+                if (cancel || cardList != this.CardList)
                 {
                     return;
                 }
@@ -347,9 +349,9 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                     Paging = new PagingDTO(page, perPage, 0, false)
                 };
                 Attempt<GetCardListResponse> attemptMoreCards = await App.Instance.ServiceLocator.Get<ICardApiService>().GetListAsync(request, CancellationTokenSource, false);
-                // Cancel can be set while the request is awaited. Checking again here keeps a late
-                // response from updating the view or the list.
-                if (cancel)
+                // Cancel or a newer load can come while the request is awaited. Checking again here
+                // keeps a late response from updating the view or the list.
+                if (cancel || cardList != this.CardList)
                 {
                     return;
                 }
@@ -397,7 +399,14 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 if (attempt <= MAX_ATTEMPTS && !cancel)
                 {
                     await Task.Delay(100);
-                    await InternalGetListAsync(perPage, page, ++attempt);
+                    await InternalGetListAsync(cardList, perPage, page, ++attempt);
+                }
+                else if (!cancel && cardList == this.CardList)
+                {
+                    this.Cancel();
+                    View.IsLoading = false;
+                    this.OrderList();
+                    await App.Instance.ServiceLocator.Get<IHudService>().ShowAlertAsync(AppResources.ErrorMessageDefault);
                 }
             }
         }
