@@ -1,3 +1,5 @@
+using System.Globalization;
+using Android.App;
 using Xunit;
 
 namespace OBRIVIK.MOB.PRO.Tests
@@ -37,6 +39,23 @@ namespace OBRIVIK.MOB.PRO.Tests
             Assert.Contains("| route to 19.427,-99.1677\n", Do("tap howToGetTextButton"));
             Assert.Contains("-> android.intent.action.VIEW comgooglemaps://?saddr=19.4326,-99.1332&daddr=19.427,-99.1677", Do("tap gmapsButton"));
             Assert.Contains("-> android.intent.action.VIEW waze://?ll=19.427,-99.1677", Do("tap wazeButton"));
+        }
+
+        [Fact]
+        public void RouteIsTracedWhenTheDeviceCultureWritesDecimalCommas()
+        {
+            LogIn();
+            Do("item tabLayout 1", "item stationList 1");
+            var culture = CultureInfo.CurrentCulture;
+            Host.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            try
+            {
+                Assert.Contains("| route to 19.427,-99.1677\n", Do("tap howToGetTextButton"));
+            }
+            finally
+            {
+                Host.Run(() => CultureInfo.CurrentCulture = culture);
+            }
         }
 
         [Fact]

@@ -93,7 +93,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
 
             try
             {
-                using (HttpClient client = new HttpClient(new HttpClientHandler(), false))
+                using (HttpClient client = new HttpClient(new HttpClientHandler()))
                 {
                     HttpResponseMessage response = await client.GetAsync(CreateUri(routeRequest));
                     string json = await response.Content.ReadAsStringAsync();
@@ -140,9 +140,9 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
 
         static string ToParameter(LocationDTO position)
         {
-            // Formats with the current culture. For example, 19.43 and -99.13 become
+            // Formats with the invariant culture. For example, 19.43 and -99.13 become
             // "19.43,-99.13".
-            return position.Latitude.ToString() + "," + position.Longitude.ToString();
+            return position.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + position.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
