@@ -62,10 +62,12 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
             return await ExecuteLongRunningFunction(request, async input =>
             {
                 var jsonEncrypted = "\"" + CryptoService.Encrypt(request.ToJson()) + "\"";
-                // This is set on the shared RestClient instance. It therefore stays in force for
-                // every later call through RestClient.Instance, not only this one.
+                // This is set on the shared RestClient instance, so the earlier timeout is put back
+                // once the reply is in.
+                var timeout = RestClient.Instance.TimeoutConnection;
                 RestClient.Instance.TimeoutConnection = 120000;
                 var response = await RestClient.Instance.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);
+                RestClient.Instance.TimeoutConnection = timeout;
                 Helpers.Logger.RequestResponseLog(response, true);
                 var attempt = response.Body.ToObject<GetTransactionListResponse>();
                 var transactionListResponse = CryptoService.Decrypt(attempt.EncodedMessage).ToObject<GetTransactionListResponse>();
