@@ -43,7 +43,10 @@ namespace Org.Apache.Http.Impl.Client
             }
         }
 
-        /// <summary>Each request's connection is closed once it is answered, so shutting down has nothing left to close.</summary>
+        /// <summary>
+        /// Each request's connection is closed once it is answered, so shutting down has nothing
+        /// left to close.
+        /// </summary>
         public Org.Apache.Http.Conn.IClientConnectionManager ConnectionManager { get; } = new Manager();
 
         /// <summary>
