@@ -10,7 +10,7 @@ using Xunit;
 namespace OBRIVIK.MOB.PRO.Tests
 {
     /// <summary>
-    /// Rules of 004 alone: the AES envelope and the no-internet notice. Both read their services
+    /// Rules of the shared logic alone: the AES envelope and the no-internet notice. Both read their services
     /// through App.Instance, so these run in the "App" collection.
     /// </summary>
     [Collection("App")]
