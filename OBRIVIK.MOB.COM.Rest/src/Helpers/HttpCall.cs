@@ -59,7 +59,7 @@ namespace OBRIVIK.MOB.COM.Rest.Helpers
             new HttpCall(tcs, method, endpoint, body, contentType, headers, timeout).Execute();
         }
 
-        protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] params1)
+        protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params)
         {
             try
             {
@@ -121,7 +121,7 @@ namespace OBRIVIK.MOB.COM.Rest.Helpers
             var client = new OkHttpClient();
             if ((int)Android.OS.Build.VERSION.SdkInt >= 16 && (int)Android.OS.Build.VERSION.SdkInt < 22)
             {
-                var sc = SSLContext.GetInstance("TLSv1.2");
+                var sc = SSLContext.GetInstance(Tls12SocketFactory.TLS_V_1_2);
                 // Null arguments select the default key managers, trust managers and random
                 // source.
                 sc.Init(null, null, null);
