@@ -1,11 +1,11 @@
-// Stand-in for the Lottie binding (Com.Airbnb.Lottie, also named Airbnb.Lottie by the app): only the members the app calls; animations end at once and draw nothing.
+// Stand-in for the Lottie binding (Com.Airbnb.Lottie): only the members the app calls; animations end at once and draw nothing.
 using System.Collections.Generic;
 using Android.Animation;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
 
-namespace Airbnb.Lottie
+namespace Com.Airbnb.Lottie
 {
     public class LottieAnimationView : ImageView
     {
@@ -43,16 +43,6 @@ namespace Airbnb.Lottie
         }
 
         private class Run : Animator
-        {
-        }
-    }
-}
-
-namespace Com.Airbnb.Lottie
-{
-    public class LottieAnimationView : global::Airbnb.Lottie.LottieAnimationView
-    {
-        public LottieAnimationView(Context context) : base(context)
         {
         }
     }

@@ -10,7 +10,7 @@ using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using Airbnb.Lottie;
+using Com.Airbnb.Lottie;
 
 using OBRIVIK.MOB.PRO.Droid.Helpers;
 using OBRIVIK.MOB.PRO.Shared;
