@@ -4,7 +4,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
     /// <summary>
     /// Card as received from the back end. Each JsonProperty name is the exact payload key, so a
     /// rename on either side silently leaves the value at 0, false or null.
-    /// CorporateLevelAccountIdentificatoin keeps that spelling in both its name and its key.
+    /// The key CorporateLevelAccountIdentificatoin keeps that spelling.
     /// CreditDistributionGroupDescription and RequestUserName are typed object and accept any JSON
     /// value. Card(CardDTO) reads CardTypeIdentifier rather than CardType, and uses
     /// StatusIdentifier for both Card.Status and Card.StatusIdentifier. The budget amounts here are
@@ -72,7 +72,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// Var for Property CorporateLevelAccountIdentification
         /// </summary>
         [JsonProperty("CorporateLevelAccountIdentificatoin")]
-        public int CorporateLevelAccountIdentificatoin
+        public int CorporateLevelAccountIdentifier
         { get; set; }
 
         /// <summary>

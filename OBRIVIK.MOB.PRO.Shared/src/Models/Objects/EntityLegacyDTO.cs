@@ -25,7 +25,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// Var for Property CustumerMerchantIdentification
         /// </summary>
         [JsonProperty("CustumerMerchantIdentification")]
-        public int CustumerMerchantIdentifier
+        public int CustomerMerchantIdentifier
         { get; set; }
 
         /// <summary>

@@ -23,6 +23,6 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// Get-only, so it is always sent as Constants.ENCRYPTION_TYPE and never taken from JSON.
         /// </summary>
         [JsonProperty("encryptionType")]
-        public ushort? EncriptionType => Constants.ENCRYPTION_TYPE;
+        public ushort? EncryptionType => Constants.ENCRYPTION_TYPE;
     }
 }

@@ -22,7 +22,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         public string TransactionTimeEnd { get; set; }
 
         [JsonProperty("UserIdentification")]
-        public int UserIdenfitier { get; set; }
+        public int UserIdentifier { get; set; }
 
         /// <summary>
         /// account and card are dereferenced without checks, so neither may be null.
@@ -35,7 +35,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
             PrimeCompanyIdentifier = account.PrimeCompanyIdentifier;
             // Fixed at 1 whatever the arguments.
             TransactionStatus = 1;
-            UserIdenfitier = account.UserIdentifier;
+            UserIdentifier = account.UserIdentifier;
             // The window runs from two months back to now, in UTC, written in 24-hour form with no
             // offset. AddMonths clamps to the month end, so a call on the 31st starts on the last
             // day of a shorter month.
