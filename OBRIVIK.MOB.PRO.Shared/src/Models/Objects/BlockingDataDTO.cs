@@ -11,7 +11,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         #region Manual Constants
 
         private static readonly string REASON_CLASS = "CLIENTE";
-        private static readonly bool REASON_ENABLLED = true;
+        private static readonly bool REASON_ENABLED = true;
 
         private static readonly ushort REASON_LOCK = 1;
         private static readonly ushort REASON_UNLOCK = 4;
@@ -28,7 +28,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// Var for Property IsReasonEnabled
         /// </summary>
         public bool IsReasonEnabled
-        { get { return REASON_ENABLLED; } }
+        { get { return REASON_ENABLED; } }
 
         /// <summary>
         /// Var for property EmergencyReasonType
