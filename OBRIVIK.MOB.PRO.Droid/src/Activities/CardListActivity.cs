@@ -42,7 +42,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             set => FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).Text = value;
         }
 
-        public string SearchPLaceholder
+        public string SearchPlaceholder
         {
             get => FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).Hint;
             set => FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).Hint = value;
@@ -173,7 +173,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).SetHintTextColor(ThemingHelper.CurrentTheme.Colors.cardListSearchHintColor.ToColor());
 
             // The IME action button reuses the hint as its label, so it reads whatever the hint is
-            // at this moment, before the view model sets SearchPLaceholder.
+            // at this moment, before the view model sets SearchPlaceholder.
             FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).SetImeActionLabel(FindViewById<EditText>(Resource.Id.cardListSetSearchEditText).Hint, ImeAction.Send);
 
             // The counter and the order bar start hidden and appear only once ShowCardList runs

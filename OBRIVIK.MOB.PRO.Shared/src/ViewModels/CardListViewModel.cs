@@ -159,7 +159,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 this.isInitialized = !this.isInitialized;
                 View.Title = ThemingHelper.GetText("CardListTitle");
                 View.SearchText = string.Empty;
-                View.SearchPLaceholder = AppResources.CardListSearch;
+                View.SearchPlaceholder = AppResources.CardListSearch;
                 View.ResultOrderText = this.orderCardListArray.First();
                 View.ResultsAreDescendants = true;
                 View.ResultsCounterText = string.Empty;

@@ -7,11 +7,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Views
     {
         //Buscador
         string SearchText { get; set; }
-        /// <summary>
-        /// The capital L in SearchPLaceholder is part of the name, so implementations must match it
-        /// exactly.
-        /// </summary>
-        string SearchPLaceholder { get; set; }
+        string SearchPlaceholder { get; set; }
         string ResultOrderText { get; set; }
         string NoCardsInAccount { get; set; }
         string NoResultsLegend { get; set; }
