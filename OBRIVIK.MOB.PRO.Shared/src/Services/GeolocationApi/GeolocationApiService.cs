@@ -58,7 +58,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
             }, showProgress);
         }
 
-        public async Task<Attempt<string>> GetToken(CancellationTokenSource cancellationTokenSource, bool showprogress = true)
+        public async Task<Attempt<string>> GetToken(CancellationTokenSource cancellationTokenSource, bool showProgress = true)
         {
             EDGBaseRequest request = new EDGBaseRequest();
 
@@ -73,7 +73,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
                 var output = response.Body.ToObject<GetTokenResponse>();
 
                 return output.Token;
-            }, showprogress);
+            }, showProgress);
         }
 
         const string ROUTE_TYPE = "driving";
@@ -120,7 +120,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
             return result;
         }
 
-        Uri CreateUri(GoogleApiRequest Request)
+        Uri CreateUri(GoogleApiRequest request)
         {
             string url = string.Empty;
             string[] parameters = new string[0];
@@ -128,8 +128,8 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
             url = ConfigurationService.MapsUrl + URL_DIRECTIONS.Substring(URL_DIRECTIONS.IndexOf('?'));
             parameters = new string[]
             {
-                ToParameter(Request.InitialPosition),
-                ToParameter(Request.FinalPosition),
+                ToParameter(request.InitialPosition),
+                ToParameter(request.FinalPosition),
                 ROUTE_TYPE,
                 ConfigurationService.GoogleAPIKey
             };

@@ -16,10 +16,6 @@ namespace OBRIVIK.MOB.PRO.Shared.Services.GeolocationApi
         /// </summary>
         Task<Attempt<string>> GetRoute(GoogleApiRequest routeRequest, bool showProgress = true);
 
-		/// <summary>
-		/// The parameter is spelled showprogress in lowercase, and named arguments must match that
-		/// spelling.
-		/// </summary>
-		Task<Attempt<string>> GetToken(CancellationTokenSource cancellationTokenSource, bool showprogress = true);
+		Task<Attempt<string>> GetToken(CancellationTokenSource cancellationTokenSource, bool showProgress = true);
     }
 }
