@@ -33,8 +33,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
                 // Only EncodedMessage is used from this envelope type. The card data is in the
                 // decrypted payload.
                 var attempt = response.Body.ToObject<GetCorporateLevelListResponse>();
-                var result = CryptoService.Decrypt(attempt.EncodedMessage).ToObject<GetCardListResponse>();
-                return result;
+                return CryptoService.Decrypt(attempt.EncodedMessage).ToObject<GetCardListResponse>();
             }, showProgress);
         }
 

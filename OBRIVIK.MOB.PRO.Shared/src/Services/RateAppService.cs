@@ -37,11 +37,9 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
 
                 // The cipher text travels as the only field of an object, e.g.
                 // {"value":"<cipher>"}.
-                JObject j = new JObject();
+                JObject value = new JObject();
 
-                j.Add("value", internalProperties);
-
-                JObject value = j;
+                value.Add("value", internalProperties);
 
                 RestResponse response = await RestClient.Instance.Post(baseUrl, new RestRequest { Body = value.ToJson() }, cancellationTokenSource);
 
@@ -68,11 +66,9 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
             {
                 string internalProperties = CryptoService.Encrypt(input.ToJson(), true);
 
-                JObject j = new JObject();
+                JObject value = new JObject();
 
-                j.Add("value", internalProperties);
-
-                JObject value = j;
+                value.Add("value", internalProperties);
 
                 RestResponse response = await RestClient.Instance.Post(baseUrl, new RestRequest { Body = value.ToJson() }, cancellationTokenSource);
 
