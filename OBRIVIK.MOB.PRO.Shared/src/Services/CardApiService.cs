@@ -37,13 +37,13 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
             }, showProgress);
         }
 
-        public async Task<Attempt<IList<BlockingReasonDTO>>> GetLockOrUnlockReasonListAsync(bool islock, CancellationTokenSource cancellationTokenSource, bool showProgress = true)
+        public async Task<Attempt<IList<BlockingReasonDTO>>> GetLockOrUnlockReasonListAsync(bool isUnlock, CancellationTokenSource cancellationTokenSource, bool showProgress = true)
         {
             var url = ConfigurationService.TcUrl + ConfigurationService.GetBlockingReasonListMethod;
 
-            // The request is built here and reaches the lambda as its parameter. islock decides
+            // The request is built here and reaches the lambda as its parameter. isUnlock decides
             // whether lock or unlock reasons are requested.
-            return await ExecuteLongRunningFunction(new GetBlockingReasonListRequest(islock), async request =>
+            return await ExecuteLongRunningFunction(new GetBlockingReasonListRequest(isUnlock), async request =>
             {
                 var jsonEncrypted = "\"" + CryptoService.Encrypt(request.ToJson()) + "\"";
                 var response = await RestClient.Instance.Post(url, new RestRequest { Body = jsonEncrypted }, cancellationTokenSource);

@@ -10,7 +10,7 @@ namespace OBRIVIK.MOB.PRO.Shared.Services
     public interface ICardApiService
     {
         Task<Attempt<GetCardListResponse>> GetListAsync(GetCardListRequest request, CancellationTokenSource cancellationTokenSource, bool showProgress = true);
-        Task<Attempt<IList<BlockingReasonDTO>>> GetLockOrUnlockReasonListAsync(bool islock, CancellationTokenSource cancellationTokenSource, bool showProgress = true);
+        Task<Attempt<IList<BlockingReasonDTO>>> GetLockOrUnlockReasonListAsync(bool isUnlock, CancellationTokenSource cancellationTokenSource, bool showProgress = true);
         Task<Attempt<IList<Transaction>>> GetTransactionListAsync(Account account, Card card, CancellationTokenSource cancellationTokenSource, bool showProgress = true);
         Task<Attempt<bool>> LockOrUnlockCardAsync(Account account, Card card, BlockingReasonDTO reason, CancellationTokenSource cancellationTokenSource, bool showProgress = true);
         Task<Attempt<bool>> CardDispersionAsync(Account account, Card card, double amount, CancellationTokenSource cancellationTokenSource, bool showProgress = true);

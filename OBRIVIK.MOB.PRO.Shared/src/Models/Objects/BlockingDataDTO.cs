@@ -47,12 +47,12 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Objects
         /// <summary>
         /// Constructor for BlockingDataDTO
         /// </summary>
-        /// <param name="islock"></param>
-        public BlockingDataDTO(bool islock)
+        /// <param name="isUnlock"></param>
+        public BlockingDataDTO(bool isUnlock)
         {
             // true yields ReasonType 4 and false yields 1. The parameterless constructor passes
             // true, so it yields 4. The value is sent as Reasontype.
-            ReasonType = islock ? REASON_UNLOCK : REASON_LOCK;
+            ReasonType = isUnlock ? REASON_UNLOCK : REASON_LOCK;
         }
     }
 }

@@ -14,15 +14,15 @@ namespace OBRIVIK.MOB.PRO.Shared.Models.Request
         public BlockingDataDTO Data { get; private set; }
 
         /// <summary>
-        /// The parameterless form asks for lock reasons (islock true).
+        /// The parameterless form asks for unlock reasons (isUnlock true).
         /// </summary>
         public GetBlockingReasonListRequest() : this(true)
         {
         }
 
-        public GetBlockingReasonListRequest(bool islock)
+        public GetBlockingReasonListRequest(bool isUnlock)
         {
-            Data = new BlockingDataDTO(islock);
+            Data = new BlockingDataDTO(isUnlock);
         }
     }
 }
