@@ -70,8 +70,8 @@ namespace OBRIVIK.MOB.PRO.Shared
                 return;
             }
             // The stored value is scaled as minutes: 10 gives 600000 ms.
-            int milliseconds = ServiceLocator.Get<IStorageService>().InactivityTime;  
-            timer?.Change(milliseconds * MILLISECONDS_IN_MINUTE, 0);
+            int minutes = ServiceLocator.Get<IStorageService>().InactivityTime;  
+            timer?.Change(minutes * MILLISECONDS_IN_MINUTE, 0);
         }
 
         public void StopTimer()
