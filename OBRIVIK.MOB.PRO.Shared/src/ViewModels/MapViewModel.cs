@@ -134,7 +134,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 }
                 while (chunk >= continuationFlag);
 
-                var deltaLongitude = (value & 1) != 0 ? ~(value >> signBit) : value >> signBit;
+                var deltaLongitude = (value & signBit) != 0 ? ~(value >> signBit) : value >> signBit;
                 longitude += deltaLongitude;
                 // The values are integers scaled by 1e5. For example, 3850000 becomes 38.5
                 // degrees.
