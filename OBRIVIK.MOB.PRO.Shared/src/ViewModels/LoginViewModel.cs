@@ -304,7 +304,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 var numberAttempts = storageService.GetLastLoginAttemptInfo(View.User.ToLower()).Item2;
                 numberAttempts++;
                 View.PasswordError = true;
-                storageService.SetNumberLoginAttempt(View.User.ToLower(), (ushort)numberAttempts);
+                storageService.SetNumberLoginAttempt(View.User.ToLower(), numberAttempts);
 
                 if (numberAttempts < MAX_ATTEMPTS)
                     View.AttemptsLeft = string.Format(AppResources.LoginAttemptsLeft, numberAttempts);
