@@ -43,7 +43,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         protected IStorageService storageService = App.Instance.ServiceLocator.Get<IStorageService>();
         protected IHudService hudService = App.Instance.ServiceLocator.Get<IHudService>();
         /// <summary>
-        /// IsBloqued overwrites this from SessionLockTime. LoginAsync calls IsBloqued before
+        /// IsBlocked overwrites this from SessionLockTime. LoginAsync calls IsBlocked before
         /// ValidateResponseAsync, so the blocked message shows the configured minutes.
         /// </summary>
         private TimeSpan DefaultIntervalBlock = new TimeSpan(0, 15, 0);
@@ -207,7 +207,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         {
             if (!string.IsNullOrEmpty(View.User) && !string.IsNullOrEmpty(View.Password))
             {
-                // Loads the typed user's configuration, keyed by lowercase name, before IsBloqued
+                // Loads the typed user's configuration, keyed by lowercase name, before IsBlocked
                 // reads SessionLockTime from it.
                 storageService.SetUserConfiguration(storageService.GetUserConfiguration(View.User.ToLower()));
                 var request = new LoginRequest
@@ -218,7 +218,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 };
 
                 // A locked user never reaches the login service.
-                if (IsBloqued())
+                if (IsBlocked())
                     return;
 
                 var attemptObject = await loginService.Login(request).ConfigureAwait(true);
@@ -333,17 +333,17 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             return false;
         }
 
-        private bool IsBloqued()
+        private bool IsBlocked()
         {
             // Item1 is the last attempt time and Item2 the count. The lock holds only while the
             // count equals MAX_ATTEMPTS and less than SessionLockTime minutes have passed.
-            var tupleLoginAttemt = storageService.GetLastLoginAttemptInfo(View.User.ToLower());
-            var intervalBlocked = DateTime.Now - tupleLoginAttemt.Item1;
+            var lastLoginAttempt = storageService.GetLastLoginAttemptInfo(View.User.ToLower());
+            var intervalBlocked = DateTime.Now - lastLoginAttempt.Item1;
             DefaultIntervalBlock = new TimeSpan(0, storageService.GetUserConfiguration().SessionLockTime, 0);
             // Example: a 15-minute lock with the last attempt 10m30s ago leaves 4 minutes 30
             // seconds.
             TimeSpan remainingTime = DefaultIntervalBlock - intervalBlocked;
-            if (tupleLoginAttemt.Item2 == MAX_ATTEMPTS && intervalBlocked < DefaultIntervalBlock)
+            if (lastLoginAttempt.Item2 == MAX_ATTEMPTS && intervalBlocked < DefaultIntervalBlock)
             {
                 View.AttemptsLeft = AppResources.LoginAccountBloqued;
                 // TimeSpan.Minutes is the minutes component. Under one minute, the seconds-only
