@@ -17,7 +17,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         public System.Action<string> OnInactivityTimeSelected { get; set; }
         public System.Action<string> OnSessionLockTimeSelected { get; set; }
 
-        private readonly System.Tuple<ushort, string> EVENT_AUTOMATIC_LOGUT = new System.Tuple<ushort, string>(1, "AutomaticLogoutChanged");
+        private readonly System.Tuple<ushort, string> EVENT_AUTOMATIC_LOGOUT = new System.Tuple<ushort, string>(1, "AutomaticLogoutChanged");
         private readonly System.Tuple<ushort, string> EVENT_LOCK_LOGIN = new System.Tuple<ushort, string>(2, "LockLoginChanged");
         protected IStorageService storageService = App.Instance.ServiceLocator.Get<IStorageService>();
 
@@ -28,7 +28,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             _ = storageService.GetUserConfiguration();
             OnInactivityTimeSelected = item =>
             {
-                TrackEvent(EVENT_AUTOMATIC_LOGUT);
+                TrackEvent(EVENT_AUTOMATIC_LOGOUT);
                 // Labels have the form "<n> " plus the minutes text. Removing that text leaves "3
                 // ", which int.Parse accepts because surrounding whitespace is allowed, giving 3.
                 UpdateUserConfiguration(inactivityTime: int.Parse(item.Replace(AppResources.ConfigurationMinutes, string.Empty)));
