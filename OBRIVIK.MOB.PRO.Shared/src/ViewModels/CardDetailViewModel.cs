@@ -53,17 +53,17 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         /// <summary>
         /// Constante del monto mínimo total a asignar.
         /// </summary>
-        private const double MIN_AMMOUNT_TO_ASSIGN = 1;
+        private const double MIN_AMOUNT_TO_ASSIGN = 1;
 
         /// <summary>
         /// Constante del monto máximo total a asignar.
         /// </summary>
-        private const double MAX_AMMOUNT_TO_ASSIGN = 200000;
+        private const double MAX_AMOUNT_TO_ASSIGN = 200000;
 
         /// <summary>
         /// Constante del tope de transacciones a visualizar.
         /// </summary>
-        private const ushort MAX_TRANSACION_LIST_IN_THIS_VIEW = 10;
+        private const ushort MAX_TRANSACTION_LIST_IN_THIS_VIEW = 10;
 
         /// <summary>
         /// Tarjeta con saldo no acumulable.
@@ -219,7 +219,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
 
             // The valid range is [1, MaxAmount]. If MaxAmount is below 1, no amount can be
             // assigned.
-            this.View.CanAssignBalance = this.View.Amount >= MIN_AMMOUNT_TO_ASSIGN && this.View.Amount <= this.View.MaxAmount;
+            this.View.CanAssignBalance = this.View.Amount >= MIN_AMOUNT_TO_ASSIGN && this.View.Amount <= this.View.MaxAmount;
 
             if (this.View.CanAssignBalance)
             {
@@ -324,7 +324,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             {
                 // The limit is the smaller of the account funds and 200000. Example: account
                 // 350000 gives 200000, and a negative account gives a negative limit.
-                this.View.MaxAmount = this.AccountSelected.Amount < MAX_AMMOUNT_TO_ASSIGN ? this.AccountSelected.Amount : MAX_AMMOUNT_TO_ASSIGN;
+                this.View.MaxAmount = this.AccountSelected.Amount < MAX_AMOUNT_TO_ASSIGN ? this.AccountSelected.Amount : MAX_AMOUNT_TO_ASSIGN;
             }
 
             // Si el tipo de usuario es MASTER.
@@ -332,7 +332,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             {
                 // Without AccountBalance permission this overrides both branches above, for either
                 // distribution type.
-                this.View.MaxAmount = MAX_AMMOUNT_TO_ASSIGN;
+                this.View.MaxAmount = MAX_AMOUNT_TO_ASSIGN;
             }
 
             this.View.MinMaxAmountText = AppResources.CardDetailMinMax + this.View.MaxAmount.ToAmountString();
@@ -582,7 +582,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 // At most 10 are shown here, and the flag is true only when there are more. For
                 // example, 25 results show 10 with the flag set; exactly 10 show all 10 with the
                 // flag false. The full list is kept for the see-all screen.
-                this.View.ShowTransactionList(this.transactionList.Count > MAX_TRANSACION_LIST_IN_THIS_VIEW ? this.transactionList.Take(MAX_TRANSACION_LIST_IN_THIS_VIEW).ToList() : this.transactionList, this.transactionList.Count > MAX_TRANSACION_LIST_IN_THIS_VIEW);
+                this.View.ShowTransactionList(this.transactionList.Count > MAX_TRANSACTION_LIST_IN_THIS_VIEW ? this.transactionList.Take(MAX_TRANSACTION_LIST_IN_THIS_VIEW).ToList() : this.transactionList, this.transactionList.Count > MAX_TRANSACTION_LIST_IN_THIS_VIEW);
             }
         }
 
