@@ -744,7 +744,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                     AndroidExtensions.Theming(((TextView)footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton)), ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor(), true);
                     footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton).Click += (s, e) =>
                         {
-                            ViewModel.OnShowAllTransacionsClickedAction();
+                            ViewModel.OnShowAllTransactionsClickedAction();
                         };
                 }
                 else
@@ -798,7 +798,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         {
             // Runs after OnTextChanged has reformatted the text, so the view model reads the
             // formatted value.
-            ViewModel.OnAmmountChanged();
+            ViewModel.OnAmountChanged();
         }
 
         public void BeforeTextChanged(Java.Lang.ICharSequence s, int start, int count, int after)

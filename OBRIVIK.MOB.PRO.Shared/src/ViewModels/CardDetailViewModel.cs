@@ -121,7 +121,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         /// <summary>
         /// Cuando se cambia el ammount del stepper.
         /// </summary>
-        public Action OnAmmountChanged { get; set; }
+        public Action OnAmountChanged { get; set; }
 
         /// <summary>
         /// Función para obtener la lista de transacciones.
@@ -131,7 +131,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         /// <summary>
         /// Función para ver todas las transacciones.
         /// </summary>
-        public Action OnShowAllTransacionsClickedAction { get; private set; }
+        public Action OnShowAllTransactionsClickedAction { get; private set; }
         #endregion
 
         /// <summary>
@@ -186,11 +186,11 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             this.OnAssignBalanceBtnClicked = async () => { await this.AskAssignBalanceAsync(); };
             // This is a method group, not an async lambda, so ChangeAmount runs synchronously on
             // each stepper change.
-            this.OnAmmountChanged = this.ChangeAmount;
+            this.OnAmountChanged = this.ChangeAmount;
             this.OnTransactionClickedAction = async () => { await this.GetTransactionList(); };
             // transactionList stays null until GetTransactionList succeeds, and it is passed on as
             // it is.
-            this.OnShowAllTransacionsClickedAction = async () =>
+            this.OnShowAllTransactionsClickedAction = async () =>
             {
                 await App.Instance.ServiceLocator.Get<INavigationService>().PushAsync<TransactionListViewModel>(
                     parameters: new Dictionary<string, object>
