@@ -23,7 +23,7 @@ namespace OBRIVIK.MOB.PRO.Shared
         public Session Session { get; private set; }
         public IList<UserEntityWemDTO> UserEntityList { get; set; }
         public bool NeedShowRateModal { get; set; }
-        public bool IsRateOmited { get; set; }
+        public bool IsRateOmitted { get; set; }
         const int MILLISECONDS_IN_MINUTE = 60000;
         private App()
         {

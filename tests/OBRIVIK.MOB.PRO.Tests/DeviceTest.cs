@@ -22,7 +22,7 @@ namespace OBRIVIK.MOB.PRO.Tests
             Host.DataFolder = Path.Combine(Path.GetTempPath(), "obrivik-test-" + Guid.NewGuid());
             // Process-wide flags a restart of the app would clear.
             App.Instance.NeedShowRateModal = false;
-            App.Instance.IsRateOmited = false;
+            App.Instance.IsRateOmitted = false;
             Server.Start();
         }
 

@@ -329,7 +329,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
                 // Sets this flag before completing the task, so callers see it already set when
                 // the await returns.
-                App.Instance.IsRateOmited = true;
+                App.Instance.IsRateOmitted = true;
 
                 tcs.SetResult(false);
             };

@@ -130,7 +130,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
 
             // The rating dialog appears only when rating is not skipped, the app asks for it, and
             // the stored rating is still 0. Its task is not awaited.
-            if (!App.Instance.IsRateOmited && App.Instance.NeedShowRateModal && App.Instance.ServiceLocator.Get<IStorageService>().AppRating == 0)
+            if (!App.Instance.IsRateOmitted && App.Instance.NeedShowRateModal && App.Instance.ServiceLocator.Get<IStorageService>().AppRating == 0)
             {
                 // Dispara la gestión del diálogo de calificación de la aplicación.
                 App.Instance.ServiceLocator.Get<IHudService>().ShowRatingDialogAsync();
