@@ -96,7 +96,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             };
 
             // Assigned to Action delegates, so each handler runs without the caller awaiting it.
-            this.OnCardClickedAction = async (Card card) => await OnAccountTapped(card);
+            this.OnCardClickedAction = async (Card card) => await OnCardTapped(card);
             this.GoToFilterCardAction = async () => await GotoCardFilter();
             this.OnOrderClickedAction = async () => 
                 await App.Instance.NavigationService.PushAsync<SpinnerViewModel>(
@@ -134,7 +134,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             TrackEvent(EVENT_GO_TO_CARD_FILTER);
         }
 
-        private async Task OnAccountTapped(Card card)
+        private async Task OnCardTapped(Card card)
         {
             // Taps are ignored while pages are still loading.
             if (!View.IsLoading)
