@@ -175,7 +175,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
             {
                 if (parameters.TryGetValue(ACCOUNT_FLOW, out object accountFlow))
                 {
-                    NextFlow = Helpers.Extensions.ToEnum<AccountFlow>(accountFlow);
+                    NextFlow = accountFlow.ToEnum<AccountFlow>();
                     this.View.Title = NextFlow == AccountFlow.AssignBalance ? AppResources.CardListTitleSelectCard :
                         ThemingHelper.GetText("CardListTitle");
                 }
@@ -184,7 +184,7 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                 {
                     // The index may arrive boxed in a different numeric type, so it goes through
                     // JSON to get an int.
-                    this.orderCardList = (OrderCardListBy)Helpers.Extensions.ToObject<int>(Helpers.Extensions.ToJson<object>(orderIndex));
+                    this.orderCardList = (OrderCardListBy)orderIndex.ToJson().ToObject<int>();
                     this.OrderList();
                     // After a reorder, the filter and has-changed branches below skip reloading
                     // from the server on this call.
@@ -193,12 +193,12 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
 
                 if (parameters.TryGetValue(PARAM_ACCOUNT, out object account))
                 {
-                    this.account = Helpers.Extensions.ToObject<Account>(Helpers.Extensions.ToJson<object>(account));
+                    this.account = account.ToJson().ToObject<Account>();
                 }
 
                 if (parameters.TryGetValue(PARAM_FILTER, out object filter))
                 {
-                    this.newFilter = Helpers.Extensions.ToObject<CardFilter>(Helpers.Extensions.ToJson<object>(filter));
+                    this.newFilter = filter.ToJson().ToObject<CardFilter>();
                 }
 
                 // The list is reloaded from page 0 only when the incoming filter differs and this
