@@ -38,9 +38,9 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
         /// </summary>
         public static AccountFlow NextFlow = AccountFlow.Detail;
 
-        private readonly Tuple<ushort, string> EVENT_GO_TO_CARD_FILTER = new Tuple<ushort, string>(0001, "GoToCardFilter");
+        private readonly Tuple<ushort, string> EVENT_GO_TO_CARD_FILTER = new Tuple<ushort, string>(1, "GoToCardFilter");
 
-        private readonly Tuple<ushort, string> EVENT_CARD_SELECTED = new Tuple<ushort, string>(0002, "CardSelected");
+        private readonly Tuple<ushort, string> EVENT_CARD_SELECTED = new Tuple<ushort, string>(2, "CardSelected");
 
         private Account account;
 
