@@ -53,9 +53,9 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                     cardFilter = rawFilter.ToJson().ToObject<CardFilter>();
                 }
 
-                if (parameters.TryGetValue(CardListViewModel.PARAM_COST_CENTER, out object rawCardList))
+                if (parameters.TryGetValue(CardListViewModel.PARAM_COST_CENTER, out object rawCostCenterList))
                 {
-                    this.allCostCenterList = rawCardList.ToJson().ToObject<IList<CostCenter>>();
+                    this.allCostCenterList = rawCostCenterList.ToJson().ToObject<IList<CostCenter>>();
                     View.CostCenterList = this.allCostCenterList;
                 }
             }

@@ -128,11 +128,11 @@ namespace OBRIVIK.MOB.PRO.Shared.ViewModels
                     this.hasChanged = hasChanged;
                 }
 
-                if (parameters.TryGetValue(CardListViewModel.PARAM_ACCOUNT, out object accountJson))
+                if (parameters.TryGetValue(CardListViewModel.PARAM_ACCOUNT, out object rawAccount))
                 {
                     // The JSON round trip turns the value into an Account whatever type the caller
                     // passed.
-                    account = accountJson.ToJson().ToObject<Account>();
+                    account = rawAccount.ToJson().ToObject<Account>();
                 }
 
                 if (parameters.TryGetValue(CardListViewModel.ACCOUNT_FLOW, out object accountFlow))
