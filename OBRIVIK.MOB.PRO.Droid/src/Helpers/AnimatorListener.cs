@@ -9,14 +9,14 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
     /// </summary>
     public class AnimatorListener : Java.Lang.Object, Animator.IAnimatorListener
     {
-        public Action OnOnAnimationCancelAction { get; set; }
+        public Action OnAnimationCancelAction { get; set; }
         public Action OnAnimationEndAction { get; set; }
         public Action OnAnimationRepeatAction { get; set; }
         public Action OnAnimationStartAction { get; set; }
 
         public void OnAnimationCancel(Animator animation)
         {
-            OnOnAnimationCancelAction?.Invoke();
+            OnAnimationCancelAction?.Invoke();
         }
 
         public void OnAnimationEnd(Animator animation)
