@@ -464,7 +464,7 @@ namespace OBRIVIK.MOB.PRO.Droid
             { }
         }
 
-        public static void SetAttributtedText(this TextView fullTextView, params TextView[] otherTextView)
+        public static void SetAttributedText(this TextView fullTextView, params TextView[] otherTextView)
         {
             if (fullTextView is null)
                 return;

@@ -1122,7 +1122,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
                 FindViewById<TextView>(Resource.Id.invalidAmountTextView).Text = message;
 
-                AndroidExtensions.SetAttributtedText(FindViewById<TextView>(Resource.Id.invalidAmountTextView), amount, availableAmount);
+                AndroidExtensions.SetAttributedText(FindViewById<TextView>(Resource.Id.invalidAmountTextView), amount, availableAmount);
             }
         }
     }
