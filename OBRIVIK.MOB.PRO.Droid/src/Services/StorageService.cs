@@ -29,12 +29,12 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         private string user;
         public string LastUser
         {
-            get => Readstring();
+            get => ReadString();
             set => WriteString(value);
         }
         public string AccessToken
         {
-            get => Readstring();
+            get => ReadString();
             set => WriteString(value);
         }
         public int MaquilaIdentifier
@@ -59,7 +59,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         }
         public string AppRatingComment
         {
-            get => Readstring();
+            get => ReadString();
             set => WriteString(value);
         }
         /// <summary>
@@ -140,7 +140,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
             editor.Commit();
         }
 
-        private string Readstring([CallerMemberName] string propertyName = null)
+        private string ReadString([CallerMemberName] string propertyName = null)
         {
             Init();
             // Returns null when the key was never written.
