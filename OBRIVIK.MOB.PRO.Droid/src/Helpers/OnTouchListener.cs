@@ -12,16 +12,16 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
         /// <summary>
         /// This action runs for every touch event and must be non-null.
         /// </summary>
-        public Action<View, MotionEvent> onTouched { get; set; }
+        public Action<View, MotionEvent> OnTouched { get; set; }
 
         public OnTouchListener(Action<View, MotionEvent> onTouched)
         {
-            this.onTouched = onTouched;
+            OnTouched = onTouched;
         }
 
         public bool OnTouch(View v, MotionEvent e)
         {
-            onTouched(v, e);
+            OnTouched(v, e);
             // Returning false leaves the event unconsumed, so the view's own click and scroll
             // handling still runs.
             return false;
