@@ -69,7 +69,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
 
             result.FindViewById<ImageView>(Droid.Resource.Id.CardType).Background = ContextCompat.GetDrawable(TicketPro.CurrentActivity, GetResourceIdByCardType(cardList[position]));
 
-            result.FindViewById<ImageView>(Droid.Resource.Id.Circle).Background = Droid.Resource.Drawable.circle.GetDrawableWithTint(GetColorIdByCardStatus(cardList[position]));
+            result.FindViewById<ImageView>(Droid.Resource.Id.Circle).Background = Droid.Resource.Drawable.circle.GetDrawableWithTint(GetColorByCardStatus(cardList[position]));
             result.FindViewById<TextView>(Droid.Resource.Id.CardName).SetTextColor(cardList[position].Status == CardStatus.Cancelled ? ThemingHelper.CurrentTheme.Colors.cardListItemNameCancelledTextColor.ToColor() : ThemingHelper.CurrentTheme.Colors.cardListItemNameTextColor.ToColor());
             result.FindViewById<TextView>(Droid.Resource.Id.CardBalance).SetTextColor(cardList[position].Status == CardStatus.Cancelled ? ThemingHelper.CurrentTheme.Colors.cardListItemBalanceCancelledTextColor.ToColor() : ThemingHelper.CurrentTheme.Colors.cardListItemBalanceNormalTextColor.ToColor());
 
@@ -95,7 +95,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Helpers
         /// <summary>
         /// Bullet color: Active and Inactive have their own colors; every other status shares one.
         /// </summary>
-        private static Color GetColorIdByCardStatus(Card card)
+        private static Color GetColorByCardStatus(Card card)
         {
             switch (card.Status)
             {
