@@ -63,17 +63,17 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
             {
                 var myList = new List<NetworkInterface>(NetworkInterface.GetAllNetworkInterfaces());
 
-                foreach (var netVariable in myList)
+                foreach (var networkInterface in myList)
                 {
-                    foreach (var addrVariable in netVariable.GetIPProperties().UnicastAddresses)
+                    foreach (var unicastAddress in networkInterface.GetIPProperties().UnicastAddresses)
                     {
-                        if (v4 && addrVariable.Address.AddressFamily == AddressFamily.InterNetwork)
+                        if (v4 && unicastAddress.Address.AddressFamily == AddressFamily.InterNetwork)
                         {
-                            myIP = string.Format("{0}", addrVariable.Address);
+                            myIP = string.Format("{0}", unicastAddress.Address);
                         }
-                        else if (!v4 && addrVariable.Address.AddressFamily == AddressFamily.InterNetworkV6)
+                        else if (!v4 && unicastAddress.Address.AddressFamily == AddressFamily.InterNetworkV6)
                         {
-                            myIP = string.Format("{0}", addrVariable.Address);
+                            myIP = string.Format("{0}", unicastAddress.Address);
                         }
                     }
                 }
