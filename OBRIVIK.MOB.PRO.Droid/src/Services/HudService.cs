@@ -48,16 +48,12 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
         public async Task<bool> ShowAskAsync(string ask)
         {
-            var response = await ShowAskAsync(string.Empty, ask).ConfigureAwait(true);
-
-            return response;
+            return await ShowAskAsync(string.Empty, ask).ConfigureAwait(true);
         }
 
         public async Task<bool> ShowAskAsync(string title, string ask)
         {
-            var response = await ShowAskAsync(title, ask, AppResources.AlertAcceptDefaultButton, AppResources.AlertCancelDefaultButton).ConfigureAwait(true);
-
-            return response;
+            return await ShowAskAsync(title, ask, AppResources.AlertAcceptDefaultButton, AppResources.AlertCancelDefaultButton).ConfigureAwait(true);
         }
 
         /// <summary>
@@ -127,9 +123,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
             dialog.Show();
 
-            var response = await tcs.Task.ConfigureAwait(true);
-
-            return response;
+            return await tcs.Task.ConfigureAwait(true);
         }
 
         /// <summary>
