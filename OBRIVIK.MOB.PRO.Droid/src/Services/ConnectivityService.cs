@@ -110,9 +110,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
 
                 // ConfigureAwait(true) resumes on the caller's context, so callers may touch views
                 // afterwards.
-                var isConnected = await tcs.Task.ConfigureAwait(true);
-
-                return isConnected;
+                return await tcs.Task.ConfigureAwait(true);
             }
 
             return false;

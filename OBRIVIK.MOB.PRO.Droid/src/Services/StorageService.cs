@@ -144,9 +144,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         {
             Init();
             // Returns null when the key was never written.
-            var val = sharedPreferences.GetString(propertyName, null);
-
-            return val;
+            return sharedPreferences.GetString(propertyName, null);
         }
         private void WriteInt(int value, [CallerMemberName] string propertyName = null)
         {
@@ -160,9 +158,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Services
         {
             Init();
             // Returns -1 when the key was never written, so 0 is a real stored value.
-            var val = sharedPreferences.GetInt(propertyName, -1);
-
-            return val;
+            return sharedPreferences.GetInt(propertyName, -1);
         }
 
         /// <summary>
