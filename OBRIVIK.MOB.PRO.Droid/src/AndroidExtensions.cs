@@ -213,7 +213,7 @@ namespace OBRIVIK.MOB.PRO.Droid
         {
             // Density scales dp to pixels and the result is truncated. For example, 50 dp at
             // density 2.625 gives 131.25 px, which becomes 131.
-            return (int)(double)(dp * TicketPro.CurrentActivity.Resources.DisplayMetrics.Density);
+            return (int)(dp * TicketPro.CurrentActivity.Resources.DisplayMetrics.Density);
         }
 
         /// <summary>
