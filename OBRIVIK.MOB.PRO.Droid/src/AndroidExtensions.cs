@@ -342,9 +342,9 @@ namespace OBRIVIK.MOB.PRO.Droid
                         fSelectHandleCenter.Accessible = true;
                         fSelectHandleCenter.Set(editor, selectHandle);
 
-                        Field fCursorDrawableColor = editor.Class.GetDeclaredField("mDrawableForCursor");
-                        fCursorDrawableColor.Accessible = true;
-                        fCursorDrawableColor.Set(editor, cursorDrawable);
+                        Field fDrawableForCursor = editor.Class.GetDeclaredField("mDrawableForCursor");
+                        fDrawableForCursor.Accessible = true;
+                        fDrawableForCursor.Set(editor, cursorDrawable);
                     }
                     else
                     {
