@@ -168,15 +168,15 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 for (int i = 0; i < inactivityTimeList.Count; i++)
                 {
                     string option = inactivityTimeList[i];
-                    LinearLayout froLinearLayout = new LinearLayout(this)
+                    LinearLayout rowLinearLayout = new LinearLayout(this)
                     {
                         LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent),
                         Orientation = Android.Widget.Orientation.Horizontal
                     };
 
-                    froLinearLayout.SetGravity(GravityFlags.CenterVertical);
+                    rowLinearLayout.SetGravity(GravityFlags.CenterVertical);
 
-                    froLinearLayout.SetPadding(16.DpToPx(), 16.DpToPx(), 16.DpToPx(), 16.DpToPx());
+                    rowLinearLayout.SetPadding(16.DpToPx(), 16.DpToPx(), 16.DpToPx(), 16.DpToPx());
 
                     // Weight 1 makes the text take the remaining width so the radio icon stays at
                     // the right edge.
@@ -202,10 +202,10 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                     // must use the same colour pair.
                     checkImageView.SetColorFilter(i == inactivityRowSelected ? ThemingHelper.CurrentTheme.Colors.cardFilterActiveRadioColor.ToColor() : ThemingHelper.CurrentTheme.Colors.cardFilterRadioColor.ToColor());
 
-                    froLinearLayout.AddView(textView);
-                    froLinearLayout.AddView(checkImageView);
+                    rowLinearLayout.AddView(textView);
+                    rowLinearLayout.AddView(checkImageView);
 
-                    froLinearLayout.Click += (s, e) =>
+                    rowLinearLayout.Click += (s, e) =>
                     {
 
                         // IndexOf returns the first match, so with duplicate option texts tapping
@@ -215,7 +215,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
                         ViewModel.OnInactivityTimeSelected.Invoke(option);
                     };
-                    FindViewById<LinearLayout>(Resource.Id.settingsInactivityDataLinearLayout).AddView(froLinearLayout);
+                    FindViewById<LinearLayout>(Resource.Id.settingsInactivityDataLinearLayout).AddView(rowLinearLayout);
                 }
             }
         }
@@ -232,15 +232,15 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 for (int i = 0; i < sessionTimeLockList.Count; i++)
                 {
                     string option = sessionTimeLockList[i];
-                    LinearLayout froLinearLayout = new LinearLayout(this)
+                    LinearLayout rowLinearLayout = new LinearLayout(this)
                     {
                         LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent),
                         Orientation = Android.Widget.Orientation.Horizontal
                     };
 
-                    froLinearLayout.SetGravity(GravityFlags.CenterVertical);
+                    rowLinearLayout.SetGravity(GravityFlags.CenterVertical);
 
-                    froLinearLayout.SetPadding(16.DpToPx(), 16.DpToPx(), 16.DpToPx(), 16.DpToPx());
+                    rowLinearLayout.SetPadding(16.DpToPx(), 16.DpToPx(), 16.DpToPx(), 16.DpToPx());
 
                     TextView textView = new TextView(this)
                     {
@@ -262,10 +262,10 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
                     checkImageView.SetColorFilter(i == sessionLockRowSelected ? ThemingHelper.CurrentTheme.Colors.cardFilterActiveRadioColor.ToColor() : ThemingHelper.CurrentTheme.Colors.cardFilterRadioColor.ToColor());
 
-                    froLinearLayout.AddView(textView);
-                    froLinearLayout.AddView(checkImageView);
+                    rowLinearLayout.AddView(textView);
+                    rowLinearLayout.AddView(checkImageView);
 
-                    froLinearLayout.Click += (s, e) =>
+                    rowLinearLayout.Click += (s, e) =>
                     {
 
                         // As with inactivity, duplicate texts select the first match and the list
@@ -275,7 +275,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                         ViewModel.OnSessionLockTimeSelected.Invoke(option);
                     };
 
-                    FindViewById<LinearLayout>(Resource.Id.settingsSessionLockDataLinearLayout).AddView(froLinearLayout);
+                    FindViewById<LinearLayout>(Resource.Id.settingsSessionLockDataLinearLayout).AddView(rowLinearLayout);
                 }
             }
         }
