@@ -248,7 +248,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         private const int STATE_DETAIL = 0;
         private const int STATE_ASSIGN = 1;
         private const int STATE_ASSIGN_RESULT = 2;
-        private const int STATE_TRANSACION_LIST = 3;
+        private const int STATE_TRANSACTION_LIST = 3;
         private const int STATE_BLOCKING_REASON = 4;
         private const int STATE_OTHER_STATUS = 5;
 
@@ -681,10 +681,10 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 ((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).SetTextColor(ThemingHelper.CurrentTheme.Colors.cardDetailAssignAmountHintColor.ToColor());
                 FindViewById<ViewFlipper>(Resource.Id.mainViewFlipper).DisplayedChild = STATE_ASSIGN;
             }
-            else if (state == STATE_TRANSACION_LIST)
+            else if (state == STATE_TRANSACTION_LIST)
             {
                 SetBackButton(Resource.Drawable.ic_arrow_back_white_24dp);
-                FindViewById<ViewFlipper>(Resource.Id.mainViewFlipper).DisplayedChild = STATE_TRANSACION_LIST;
+                FindViewById<ViewFlipper>(Resource.Id.mainViewFlipper).DisplayedChild = STATE_TRANSACTION_LIST;
                 FindViewById<LockableScrollView>(Resource.Id.scrollView).IsScrollable = false;
             }
             else if (state == STATE_BLOCKING_REASON)
@@ -715,7 +715,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 base.OnBackPressed();
             }
             else if ((currentState == STATE_ASSIGN) ||
-                (currentState == STATE_TRANSACION_LIST) ||
+                (currentState == STATE_TRANSACTION_LIST) ||
                 (currentState == STATE_BLOCKING_REASON))
             {
                 // All flags are cleared so a later ShowHideStates call does not reopen a
@@ -730,7 +730,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
         public void ShowTransactionList(IList<Transaction> transactionList, bool isMoreTransactions)
         {
-            UpdateViewByState(STATE_TRANSACION_LIST);
+            UpdateViewByState(STATE_TRANSACTION_LIST);
             if (transactionList.Any())
             {
                 FindViewById<ListView>(Resource.Id.transactionListView).Adapter = new DynamicAdapter<Transaction>(transactionList, Resource.Layout.cell_transaction_item, PrepareItemView);
