@@ -590,7 +590,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
             // After a tap the icon is darkened and disabled for 300 ms so quick repeated taps do
             // not fire the action several times, then shown as before.
-            async void MoveToscale(object s, EventArgs e)
+            async void OnTransactionsClicked(object s, EventArgs e)
             {
                 ViewModel.OnTransactionClickedAction();
 
@@ -601,8 +601,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 FindViewById<ImageView>(Resource.Id.transactionsImageView).SetImageDrawable(AndroidExtensions.GetDrawableWithTint(transactionsIcon, ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor()));
             }
 
-            FindViewById<TextView>(Resource.Id.transactionsTextView).Click += MoveToscale;
-            FindViewById<ImageView>(Resource.Id.transactionsImageView).Click += MoveToscale;
+            FindViewById<TextView>(Resource.Id.transactionsTextView).Click += OnTransactionsClicked;
+            FindViewById<ImageView>(Resource.Id.transactionsImageView).Click += OnTransactionsClicked;
         }
 
         /// <summary>
