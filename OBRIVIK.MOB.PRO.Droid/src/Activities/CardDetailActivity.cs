@@ -131,13 +131,13 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         public double Amount
         {
             get => GetAmount();
-            set => ((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).Text = value.ToString();
+            set => FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text = value.ToString();
         }
 
         public string AssignBalanceTextButton
         {
-            get => ((TextView)FindViewById<Button>(Resource.Id.assignButton)).Text;
-            set => ((TextView)FindViewById<Button>(Resource.Id.assignButton)).Text = value;
+            get => FindViewById<Button>(Resource.Id.assignButton).Text;
+            set => FindViewById<Button>(Resource.Id.assignButton).Text = value;
         }
 
         public string SuccessfulAssignmentText
@@ -211,8 +211,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
         public string BlockingCardTextButton
         {
-            get => ((TextView)FindViewById<Button>(Resource.Id.blockCardButton)).Text;
-            set => ((TextView)FindViewById<Button>(Resource.Id.blockCardButton)).Text = value;
+            get => FindViewById<Button>(Resource.Id.blockCardButton).Text;
+            set => FindViewById<Button>(Resource.Id.blockCardButton).Text = value;
         }
 
         public BlockingReasonDTO ReasonSelected { get; private set; }
@@ -291,7 +291,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             FindViewById<TextView>(Resource.Id.cardGroupLabelTextView).Text = AppResources.CardDetailCardGroup;
             FindViewById<TextView>(Resource.Id.dispersionGroupLabelTextView).Text = AppResources.CardDetailDispensionGroup;
             FindViewById<TextView>(Resource.Id.symbolTextView).Text = SYMBOL;
-            ((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).Text = HINT;
+            FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text = HINT;
 
             // Shown only with the ValeActiva permission; OnSwitchStatusChanged later also requires
             // the card to be unlocked.
@@ -357,14 +357,14 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             FindViewById(Resource.Id.minMaxAmountSpaceView).SetBackgroundColor(ThemingHelper.CurrentTheme.Colors.Base.ToColor());
             FindViewById<TextView>(Resource.Id.minMaxAmountTextView).SetTextColor(ThemingHelper.CurrentTheme.Colors.Base.ToColor());
 
-            AndroidExtensions.Theming(((TextView)FindViewById<Button>(Resource.Id.assignButton)), ThemingHelper.CurrentTheme.Colors.cardAssigmentButtonColor.ToColor());
+            AndroidExtensions.Theming(FindViewById<Button>(Resource.Id.assignButton), ThemingHelper.CurrentTheme.Colors.cardAssigmentButtonColor.ToColor());
             FindViewById<Button>(Resource.Id.assignButton).Click += (s, e) =>
             {
                 ViewModel.OnAssignBalanceBtnClicked();
             };
 
-            ((TextView)FindViewById<Button>(Resource.Id.SuccessButton)).Text = AppResources.AlertAcceptDefaultButton;
-            AndroidExtensions.Theming(((TextView)FindViewById<Button>(Resource.Id.SuccessButton)));
+            FindViewById<Button>(Resource.Id.SuccessButton).Text = AppResources.AlertAcceptDefaultButton;
+            AndroidExtensions.Theming(FindViewById<Button>(Resource.Id.SuccessButton));
             FindViewById<Button>(Resource.Id.SuccessButton).Click += (s, e) =>
             {
                 // Only sets a flag; the loop after the success animation notices it within one
@@ -423,7 +423,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             AndroidExtensions.Theming(FindViewById<TextView>(Resource.Id.blockReasonHintTextView), ThemingHelper.CurrentTheme.Colors.blockingWarningTextColor.ToColor(), ThemingHelper.CurrentTheme.Fonts.MainLightFont.ToFont(), 12);
             FindViewById(Resource.Id.spinnerContent).SetBackgroundResource(Resource.Drawable.blocking_reason_spinner_background);
 
-            AndroidExtensions.Theming(((TextView)FindViewById<Button>(Resource.Id.blockCardButton)), ThemingHelper.CurrentTheme.Colors.ComplementaryLight.ToColor());
+            AndroidExtensions.Theming(FindViewById<Button>(Resource.Id.blockCardButton), ThemingHelper.CurrentTheme.Colors.ComplementaryLight.ToColor());
             FindViewById<Button>(Resource.Id.blockCardButton).Click += (s, e) =>
             {
                 ViewModel.OnLockCardBtnClicked();
@@ -677,8 +677,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             else if (state == STATE_ASSIGN)
             {
                 SetBackButton(Resource.Drawable.ic_arrow_back_white_24dp);
-                ((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).Text = HINT;
-                ((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).SetTextColor(ThemingHelper.CurrentTheme.Colors.cardDetailAssignAmountHintColor.ToColor());
+                FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text = HINT;
+                FindViewById<EditText>(Resource.Id.assignBalanceEditText).SetTextColor(ThemingHelper.CurrentTheme.Colors.cardDetailAssignAmountHintColor.ToColor());
                 FindViewById<ViewFlipper>(Resource.Id.mainViewFlipper).DisplayedChild = STATE_ASSIGN;
             }
             else if (state == STATE_TRANSACTION_LIST)
@@ -740,8 +740,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
                 if (footerTransactionList == null)
                 {
                     footerTransactionList = View.Inflate(TicketPro.CurrentActivity, Resource.Layout.footer_trasactions, null);
-                    ((TextView)footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton)).Text = AllTransactionsTextButton;
-                    AndroidExtensions.Theming(((TextView)footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton)), ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor(), true);
+                    footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton).Text = AllTransactionsTextButton;
+                    AndroidExtensions.Theming(footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton), ThemingHelper.CurrentTheme.Colors.HexPrimary.ToColor(), true);
                     footerTransactionList.FindViewById<Button>(Resource.Id.allTransactionsButton).Click += (s, e) =>
                         {
                             ViewModel.OnShowAllTransactionsClickedAction();
@@ -922,7 +922,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         private double GetAmount()
         {
             double result = 0;
-            if (uint.TryParse(((TextView)FindViewById<EditText>(Resource.Id.assignBalanceEditText)).Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty), out uint aux))
+            if (uint.TryParse(FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty), out uint aux))
             {
                 const int DECIMALS = 2;
                 result = Math.Round(aux / 100.0, DECIMALS);
