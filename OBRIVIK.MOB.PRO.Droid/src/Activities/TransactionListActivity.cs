@@ -55,9 +55,9 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         {
             // GroupBy keeps groups in the order each month first appears and does not sort, so
             // months show in the order the incoming list already has.
-            var ordered = transactionList.Select(x => x).GroupBy(x => new { x.DateTime.Year, x.DateTime.Month }).Select(x => x.Select(v => v)).ToList();
+            var months = transactionList.Select(x => x).GroupBy(x => new { x.DateTime.Year, x.DateTime.Month }).Select(x => x.Select(v => v)).ToList();
             var items = new List<Transaction>();
-            foreach (var month in ordered)
+            foreach (var month in months)
             {
                 // Spanish month names are lower case, so this yields e.g. "marzo 2024",
                 // capitalised below to "Marzo 2024".
