@@ -64,7 +64,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             get => resultsAreDescendants;
             set
             {
-                OnPropertyChanged(ref resultsAreDescendants, value);
+                SetProperty(ref resultsAreDescendants, value);
             }
         }
 
@@ -377,7 +377,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         /// <summary>
         /// Only assigns the value; raises no change notification.
         /// </summary>
-        private static void OnPropertyChanged<V>(ref V prop, V value)
+        private static void SetProperty<V>(ref V prop, V value)
         {
             prop = value;
         }
