@@ -820,12 +820,12 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             // The separators are stripped so every digit typed counts in cents and shifts the
             // value left. Example: "0.00" plus a typed "1" gives "0.001", then "0001", then 1,
             // shown as "0.01"; typing "2" next gives "0.012", then 12, shown as "0.12".
-            var aux = amountText.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty);
+            var digits = amountText.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty);
 
             // Only up to 8 digits are accepted, so the largest amount is 999,999.99. Anything
             // else, including text that no longer parses as digits, puts back the text saved in
             // BeforeTextChanged.
-            assignBalanceView.Text = (aux.Length <= 8 && uint.TryParse(aux, out uint amount))
+            assignBalanceView.Text = (digits.Length <= 8 && uint.TryParse(digits, out uint amount))
                 ? GetAmountString(amount)
                 : amountTextPrev;
 
@@ -837,8 +837,8 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
 
             // The amount is parsed again from the text actually shown, which may be the restored
             // previous text, so the colours match what is displayed.
-            aux = assignBalanceView.Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty);
-            uint.TryParse(aux, out amount);
+            digits = assignBalanceView.Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty);
+            uint.TryParse(digits, out amount);
 
             SetAmountTextViewTextColor(amount);
 
@@ -922,10 +922,10 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         private double GetAmount()
         {
             double result = 0;
-            if (uint.TryParse(FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty), out uint aux))
+            if (uint.TryParse(FindViewById<EditText>(Resource.Id.assignBalanceEditText).Text.Replace(DECIMALS_SEPARATOR, string.Empty).Replace(BLOCK_SEPARATOR, string.Empty), out uint cents))
             {
                 const int DECIMALS = 2;
-                result = Math.Round(aux / 100.0, DECIMALS);
+                result = Math.Round(cents / 100.0, DECIMALS);
             }
             return result;
         }
@@ -934,9 +934,9 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
         /// Formats an amount in cents as grouped units plus two decimals. Example: 123456 gives
         /// "1,234.56"; 5 is padded to "005" and gives "0.05".
         /// </summary>
-        private static string GetAmountString(double aux)
+        private static string GetAmountString(double amountInCents)
         {
-            var result = aux.ToString();
+            var result = amountInCents.ToString();
             // Pads with leading zeros to at least three characters, so there is always one units
             // digit before the two cents digits.
             for (; result.Length < BLOCK_LENGTH; result = $"{0}{result}") { }
