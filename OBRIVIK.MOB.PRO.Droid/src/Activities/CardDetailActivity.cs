@@ -965,7 +965,7 @@ namespace OBRIVIK.MOB.PRO.Droid.Activities
             result = separatedMainAmount.First();
             for (var i = 1; i < separatedMainAmount.Count; i++)
             {
-                result += "," + separatedMainAmount[i];
+                result += BLOCK_SEPARATOR + separatedMainAmount[i];
             }
 
             return $"{result}{DECIMALS_SEPARATOR}{cents}";
