@@ -17,6 +17,7 @@ using Javax.Net.Ssl;
 using Java.Security;
 using OkHttp;
 using Java.Util.Concurrent;
+using OBRIVIK.MOB.COM.Rest.Abstractions;
 
 namespace OBRIVIK.MOB.COM.Rest.Helpers
 {
@@ -92,7 +93,7 @@ namespace OBRIVIK.MOB.COM.Rest.Helpers
                 var responseBodyMediaType = response.Body().ContentType();
                 // Drops charset parameters. A response without a Content-Type is taken as
                 // application/octet-stream; a type that ToContentType does not list throws below.
-                var responseBodyContentType = responseBodyMediaType == null ? "application/octet-stream" : $"{responseBodyMediaType.Type()}/{responseBodyMediaType.Subtype()}";
+                var responseBodyContentType = responseBodyMediaType == null ? ContentType.OctetStream.ToContentTypeString() : $"{responseBodyMediaType.Type()}/{responseBodyMediaType.Subtype()}";
 
                 // Rest Response
                 var bytes = response.Body().Bytes();
